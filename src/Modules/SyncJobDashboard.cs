@@ -1,6 +1,7 @@
 using CinxApi.Models;
 using BraleVel.API;
 using BraleVel.Database;
+using BraleVel.Dialogs;
 using BraleVel.Models;
 using BraleVel.Utils;
 using BraleVel.ViewModels;
@@ -21,6 +22,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Ionic.Zip;
 using Autodesk.Fabrication;
+using JobExternalReference = BraleVel.Models.JobExternalReference;
 
 namespace BraleVel.Modules
 {
@@ -79,7 +81,7 @@ namespace BraleVel.Modules
 				InitBindings();
 			}
             
-			string cinxGuid = DatabaseClient.GetConfigValue(ViewModel.JobCinxGuid);
+			string cinxGuid = DatabaseClient.GetConfigValue(ViewModel.JobGarrarenGuid);
 			if (cinxGuid != null)
 			{
                 // The loop polls on a worker thread every 5 seconds. It stops once the status
@@ -127,8 +129,8 @@ namespace BraleVel.Modules
 			lblTitle.Text = "Job Synchronization";
 			fluentApi.SetBinding(lblJobItems, x => x.Text, x => x.AutodeskJobItems);
 			fluentApi.SetBinding(lblJobServices, x => x.Text, x => x.AutodeskJobServices);
-			fluentApi.SetBinding(lblCINXJobItems, x => x.Text, x => x.CinxAddinJobItems);
-			fluentApi.SetBinding(lblCINXAddinJobServices, x => x.Text, x => x.CinxAddinJobServices);
+			fluentApi.SetBinding(lblCINXJobItems, x => x.Text, x => x.GarrarenAddinJobItems);
+			fluentApi.SetBinding(lblCINXAddinJobServices, x => x.Text, x => x.GarrarenAddinJobServices);
 
 			fluentApi.SetBinding(lstServices, ed => ed.DataSource, x => x.Services);
 			fluentApi.SetBinding(lstServiceTypes, ed => ed.DataSource, x => x.ServiceTypes);
@@ -426,12 +428,12 @@ namespace BraleVel.Modules
                 zip.Save(tempPath + ".zip");
             }
 
-            string results = ApiClient.UploadFile("https://api.platform.example/partner/exec/autodesk-fab/import?body=json&bom=" + p_cinxProjectId,
+            string results = ApiClient.UploadFile(ApiClient.RootApiPath + "/partner/exec/autodesk-fab/import?body=json&bom=" + p_cinxProjectId,
                 tempPath ?? "", AppProvider.MainForm.ViewModel.LocalSettings.Username, AppProvider.MainForm.ViewModel.LocalSettings.Password);
 
             Shared.ImportFileId = results;
 			// The import id returned by the upload is stored under the job guid. InitViewModel
-			// looks up ViewModel.JobCinxGuid the same way and polls import status with that value.
+			// looks up ViewModel.JobGarrarenGuid the same way and polls import status with that value.
 			DatabaseClient.SetConfigValue(p_cinxProjectId, results);
 		}
 

@@ -17,12 +17,10 @@ using BraleVel.Database;
 using BraleVel.API;
 using System.Windows.Forms;
 using RestSharp;
-using Autodesk.Fabrication.CrossDatabase.Utilities;
 using DevExpress.XtraSplashScreen;
-using GarrarenApi;
-using GarrarenApi.Models;
-using GarrarenApi.Models.FacetedSearch;
-using DevExpress.XtraEditors.Drawing;
+using CinxApi;
+using CinxApi.Models;
+using JobExternalReference = CinxApi.Models.JobExternalReference;
 using DevExpress.XtraEditors;
 using LINQtoCSV;
 
@@ -237,7 +235,7 @@ namespace BraleVel.ViewModels
                                 ActionType = "Profile Sync",
                                 PriceType = "ESTIMATED",
                                 Price = prod.Value,
-                                Status = prod.Status.ToString() == "Active" ? "A" : prod.Status.ToString() == "Discontinued" ? "D" : "P",
+                                Status = prod.Status.ToString() == "Normal" ? "A" : prod.Status.ToString() == "Discontinued" ? "D" : "P",
                                 UOM = string.Empty,
                                 PriceSource = "Fabrication Price List",
                                 SourceName = "Fabrication Price List",
@@ -311,7 +309,7 @@ namespace BraleVel.ViewModels
                                 ActionType = "Profile Sync",
                                 PriceType = "ESTIMATED",
                                 Price = prod.Value,
-                                Status = prod.Status.ToString() == "Active" ? "A" : prod.Status.ToString() == "Discontinued" ? "D" : "P",
+                                Status = prod.Status.ToString() == "Normal" ? "A" : prod.Status.ToString() == "Discontinued" ? "D" : "P",
                                 UOM = string.Empty,
                                 PriceSource = "Fabrication Price List",
                                 SourceName = "Fabrication Price List",
@@ -525,7 +523,7 @@ namespace BraleVel.ViewModels
 
         public List<SyncItem> SyncItems { get; set; }
 
-        private GarrarenApiClient api = AppProvider.MainForm.ViewModel.GarrarenApiClient;
+        private CinxApiClient api = AppProvider.MainForm.ViewModel.CinxApiClient;
         protected SyncJobDashboardViewModel()
         {
             Services = new List<string>();
@@ -578,7 +576,7 @@ namespace BraleVel.ViewModels
             if (!String.IsNullOrEmpty(AppProvider.MainForm.ViewModel.LastLogin)) lastLoginDate = DateTime.Parse(AppProvider.MainForm.ViewModel.LastLogin);
 
             Dictionary<string, string> Params = new Dictionary<string, string>();
-            Response<GarrarenApi.Models.Job> jobResponse = api.Get<GarrarenApi.Models.Job>(string.Format(api.Url("JOB"), AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, JobGarrarenGuid), Params);
+            CinxApi.Models.Response<CinxApi.Models.Job> jobResponse = api.Get<CinxApi.Models.Job>(string.Format(api.Url("JOB"), AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, JobGarrarenGuid), Params);
 
             // A null response or an empty row set leaves the platform item count at "0" and the
             // sync history empty.

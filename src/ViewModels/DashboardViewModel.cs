@@ -6,7 +6,6 @@ using BraleVel.Utils;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Mvvm.POCO;
-using DevExpress.Spreadsheet.Functions;
 using DevExpress.XtraSplashScreen;
 using Ionic.Zip;
 using LINQtoCSV;
@@ -114,6 +113,26 @@ namespace BraleVel.ViewModels
             this.UserAlerts = BraleVel.API.ApiClient.GetWithModel<BraleVel.Models.UserAlerts>(BraleVel.API.ApiClient.RootApiPath + string.Format(BraleVel.Database.DatabaseClient.GetConfigValue("UserAlertsListApiPath"), (object)this.MainViewModel.LocalSettings.ApiToken), (System.Collections.Generic.Dictionary<string, string>)null).rows;
             // The lists are replaced rather than mutated, so bindings need this explicit refresh.
             this.RaisePropertiesChanged();
+        }
+
+        /// <summary>
+        /// Downloads the update's document, loads it against the price lists that Sync Price
+        /// Lists staged, and applies it to the host's price lists.
+        /// </summary>
+        [Command]
+        public void ApplyUpdate(CatalogUpdate update)
+        {
+            try
+            {
+                var rows = ApiClient.GetWithModel<System.Collections.Generic.Dictionary<string, object>>(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("GetPriceUpdateDocument"), LocalSettings.ApiToken, update.cinx_guid), null).rows;
+                string priceUpdateId = DatabaseClient.InsertPriceUpdateItems(rows, CurrentUserInformation.Settings.price_type_to_use);
+                CurrentUserInformation.TotalItemsInPriceUpdateFile = rows.Count;
+                MainViewModel.ApplyPriceUpdate(priceUpdateId, update.cinx_guid, update.type, update.published);
+            }
+            catch (Exception exception)
+            {
+                MessageBoxService.ShowMessage(exception.Message, "Error", MessageButton.OK, MessageIcon.Error);
+            }
         }
 
         [Command]
@@ -279,7 +298,7 @@ namespace BraleVel.ViewModels
                     {
                         foreach (var productEntry in (priceListBase as PriceList).Products.ToList())
                         {
-                            // Status maps Active to "A" and Discontinued to "D"; every other
+                            // Status maps Normal (active) to "A" and Discontinued to "D"; every other
                             // status becomes "P". Every row is tagged as an estimated price from
                             // the Fabrication price list.
                             var variable = new PriceProfileExport()
@@ -289,7 +308,7 @@ namespace BraleVel.ViewModels
                                 ManagedBy = string.Empty,
                                 ActionType = "Profile Sync",
                                 PriceType = "ESTIMATED",
-                                Status = (productEntry.Status.ToString() == "Active" ? "A" : (productEntry.Status.ToString() == "Discontinued" ? "D" : "P")),
+                                Status = (productEntry.Status.ToString() == "Normal" ? "A" : (productEntry.Status.ToString() == "Discontinued" ? "D" : "P")),
                                 Price = productEntry.Value,
                                 UOM = string.Empty,
                                 PriceSource = "Fabrication Price List",
@@ -361,7 +380,7 @@ namespace BraleVel.ViewModels
                                 ManagedBy = string.Empty,
                                 ActionType = "Profile Sync",
                                 PriceType = "ESTIMATED",
-                                Status = (productEntry.Status.ToString() == "Active" ? "A" : (productEntry.Status.ToString() == "Discontinued" ? "D" : "P")),
+                                Status = (productEntry.Status.ToString() == "Normal" ? "A" : (productEntry.Status.ToString() == "Discontinued" ? "D" : "P")),
                                 Price = productEntry.Value,
                                 UOM = string.Empty,
                                 PriceSource = "Fabrication Price List",

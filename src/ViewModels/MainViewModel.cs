@@ -1,10 +1,7 @@
 using BraleVel.API;
 using BraleVel.Database;
 using BraleVel.Dialogs;
-using BraleVel.FabricationApi;
 using BraleVel.Modules;
-using BraleVel.Objects;
-using BraleVel.UserControls;
 using BraleVel.Utils;
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.DataAnnotations;

@@ -5,6 +5,8 @@ using DevExpress.Mvvm.DataAnnotations;
 using CinxApi.Models;
 using CinxApi.Charts;
 using BraleVel.Models;
+using Job = CinxApi.Models.Job;
+using JobExternalReference = CinxApi.Models.JobExternalReference;
 
 namespace BraleVel.ViewModels
 {
@@ -168,7 +170,7 @@ namespace BraleVel.ViewModels
                 {
                     // Strictly later than the last login, so a quote received at that exact moment
                     // is not counted.
-                    if(quote.DateReceived > this.lastLoginDate)
+                    if(quote.date_received > this.lastLoginDate)
                     {
                         quotesSinceLastLoginCount++;
                     }
