@@ -17,9 +17,7 @@ namespace BraleVel.Modules
         private readonly SimpleButton btnSyncProfileItems = new SimpleButton { Text = "Sync Profile Items", Width = 160 };
         private readonly SimpleButton btnCloneProfileItems = new SimpleButton { Text = "Clone Profile Items", Width = 160 };
         private readonly SimpleButton btnApply = new SimpleButton { Text = "Apply", Width = 160 };
-        private readonly ListBoxControl lstAppliedUpdates = new ListBoxControl { Width = 900, Height = 110, FormattingEnabled = true };
-        private readonly ListBoxControl lstNewUpdates = new ListBoxControl { Width = 900, Height = 90, FormattingEnabled = true };
-        private readonly ListBoxControl lstUserAlerts = new ListBoxControl { Width = 900, Height = 90, FormattingEnabled = true };
+        private ListBoxControl lstNewUpdates;
 
         public AddinDashboard() : base(typeof(DashboardViewModel))
         {
@@ -49,22 +47,8 @@ namespace BraleVel.Modules
             btnSyncProfileItems.Click += (sender, e) => ViewModel.SyncProfileItems();
             btnCloneProfileItems.Click += (sender, e) => ViewModel.CloneProfileItems();
 
-            content.Controls.Add(new LabelControl { Text = "Applied updates", AutoSize = true });
-            content.Controls.Add(lstAppliedUpdates);
-            lstAppliedUpdates.Format += (sender, e) =>
-            {
-                CatalogUpdate update = (CatalogUpdate)e.ListItem;
-                e.Value = $"{update.title}   applied {update.applied:d}   total {update.meta?.total}, applied {update.meta?.applied}, excluded {update.meta?.excluded}   report {update.report?.url}";
-            };
-            fluentApi.SetBinding(lstAppliedUpdates, x => x.DataSource, x => x.AppliedUpdates);
-
-            content.Controls.Add(new LabelControl { Text = "New updates", AutoSize = true });
-            content.Controls.Add(lstNewUpdates);
-            lstNewUpdates.Format += (sender, e) =>
-            {
-                CatalogUpdate update = (CatalogUpdate)e.ListItem;
-                e.Value = $"{update.title}   published {update.published:d}";
-            };
+            fluentApi.SetBinding(AddList<CatalogUpdate>(content, "Applied updates", 110, x => $"{x.title}   applied {x.applied:d}   total {x.meta?.total}, applied {x.meta?.applied}, excluded {x.meta?.excluded}   report {x.report?.url}"), x => x.DataSource, x => x.AppliedUpdates);
+            lstNewUpdates = AddList<CatalogUpdate>(content, "New updates", 90, x => $"{x.title}   published {x.published:d}");
             fluentApi.SetBinding(lstNewUpdates, x => x.DataSource, x => x.NewUpdates);
             content.Controls.Add(btnApply);
             btnApply.Click += (sender, e) =>
@@ -75,14 +59,7 @@ namespace BraleVel.Modules
                 }
             };
 
-            content.Controls.Add(new LabelControl { Text = "Alerts", AutoSize = true });
-            content.Controls.Add(lstUserAlerts);
-            lstUserAlerts.Format += (sender, e) =>
-            {
-                UserAlerts alert = (UserAlerts)e.ListItem;
-                e.Value = $"{alert.created:d}   {alert.title}: {alert.message}";
-            };
-            fluentApi.SetBinding(lstUserAlerts, x => x.DataSource, x => x.UserAlerts);
+            fluentApi.SetBinding(AddList<UserAlerts>(content, "Alerts", 90, x => $"{x.created:d}   {x.title}: {x.message}"), x => x.DataSource, x => x.UserAlerts);
         }
     }
 }

@@ -58,5 +58,17 @@ namespace BraleVel.Modules
             parent.Controls.Add(line);
             return value;
         }
+
+        /// <summary>
+        /// Adds a caption and a list that shows each item as format gives it, and returns the list.
+        /// </summary>
+        protected ListBoxControl AddList<T>(Control parent, string caption, int height, Func<T, string> format)
+        {
+            ListBoxControl list = new ListBoxControl { Width = 900, Height = height, FormattingEnabled = true };
+            list.Format += (sender, e) => e.Value = format((T)e.ListItem);
+            parent.Controls.Add(new LabelControl { Text = caption, AutoSize = true });
+            parent.Controls.Add(list);
+            return list;
+        }
     }
 }

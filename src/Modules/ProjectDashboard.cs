@@ -39,11 +39,7 @@ namespace BraleVel.Modules
             fluentApi.SetBinding(AddField(content, "Expected vendor deliveries"), x => x.Text, x => x.ExpectedVendorDeliveries);
             fluentApi.SetBinding(AddField(content, "Job items last sent"), x => x.Text, x => x.JobItemsLastSentToCINX);
 
-            content.Controls.Add(new LabelControl { Text = "Job availability statuses", AutoSize = true });
-            ListBoxControl lstStatuses = new ListBoxControl { Width = 400, Height = 80, FormattingEnabled = true };
-            lstStatuses.Format += (sender, e) => e.Value = $"{((CinxPieChart)e.ListItem).Argument}: {((CinxPieChart)e.ListItem).Value}";
-            content.Controls.Add(lstStatuses);
-            fluentApi.SetBinding(lstStatuses, x => x.DataSource, x => x.JobAvailabilityStatuses);
+            fluentApi.SetBinding(AddList<CinxPieChart>(content, "Job availability statuses", 80, x => $"{x.Argument}: {x.Value}"), x => x.DataSource, x => x.JobAvailabilityStatuses);
 
             content.Controls.Add(new LabelControl { Text = "Project team", AutoSize = true });
             foreach (Team team in ViewModel.Teams ?? new System.Collections.Generic.List<Team>())
