@@ -22,6 +22,15 @@ namespace BraleVel.Database
         private const string AppliedRule = "UpdateStatusCode IN (0,4,6,7,8,10) AND IsHphItem = 1";
 
         /// <summary>
+        /// The update's rows, each joined to the staged price lists that hold its product (one row
+        /// per list, or one with no old values when none does): OldPrice, OldStatus and ADDate.
+        /// </summary>
+        private const string ReportRows = @"(SELECT i.OrgId, i.HphCode, i.MfrOrderNumber, i.MfrCatalogNumber, i.MfrName, i.Description,
+    i.PriceSheetNumber, i.PriceSheetName, i.DateEffective, i.Status, i.NewPrice, i.UpdateStatusCode, i.IsHphItem,
+    p.Value AS OldPrice, p.Status AS OldStatus, p.Date AS ADDate
+    FROM T_PRICE_UPDATES_ITEMS i LEFT JOIN T_PRODUCT_ENTRIES_TEMP p ON p.DatabaseId = i.OrgId WHERE i.PriceUpdateId = @id)";
+
+        /// <summary>
         /// Prices are DOUBLE, not REAL: Mono.Data.Sqlite reads a REAL column as float. OrgId is TEXT.
         /// </summary>
         private const string Schema = @"
@@ -32,11 +41,11 @@ CREATE INDEX IF NOT EXISTS IX_PRODUCT_ENTRIES_TEMP_DatabaseId ON T_PRODUCT_ENTRI
 CREATE TABLE IF NOT EXISTS T_PRICE_UPDATES (PriceUpdateId INTEGER PRIMARY KEY AUTOINCREMENT, PriceType TEXT,
     CreatedDate TEXT);
 CREATE TABLE IF NOT EXISTS T_PRICE_UPDATES_ITEMS (PriceUpdateItemId INTEGER PRIMARY KEY AUTOINCREMENT,
-    PriceUpdateId TEXT NOT NULL, PriceListName TEXT, OrgId TEXT, HphCode TEXT, MfrOrderNumber TEXT,
+    PriceUpdateId TEXT NOT NULL, OrgId TEXT, HphCode TEXT, MfrOrderNumber TEXT,
     MfrCatalogNumber TEXT, MfrName TEXT, Description TEXT, PriceSheetNumber TEXT, PriceSheetName TEXT,
-    DateEffective TEXT, Status TEXT, ListPrice DOUBLE, NetPrice DOUBLE, NewPrice DOUBLE, OldPrice DOUBLE,
-    OldStatus TEXT, ADDate TEXT, UpdateStatusCode INTEGER, IsHphItem INTEGER);
-CREATE INDEX IF NOT EXISTS IX_PRICE_UPDATES_ITEMS_Update ON T_PRICE_UPDATES_ITEMS (PriceUpdateId, PriceListName);
+    DateEffective TEXT, Status TEXT, ListPrice DOUBLE, NetPrice DOUBLE, NewPrice DOUBLE, UpdateStatusCode INTEGER,
+    IsHphItem INTEGER);
+CREATE INDEX IF NOT EXISTS IX_PRICE_UPDATES_ITEMS_Update ON T_PRICE_UPDATES_ITEMS (PriceUpdateId, OrgId);
 CREATE TABLE IF NOT EXISTS T_PRICE_UPDATES_CONSUMPTION (PriceUpdateId TEXT NOT NULL, ApplyDate TEXT,
     ConsumptionGuid TEXT, ReportId TEXT, Domain TEXT);
 CREATE TABLE IF NOT EXISTS T_TEMP_JOB_COMPARE (Source TEXT NOT NULL, JobGuid TEXT, ItemGuid TEXT NOT NULL,
@@ -155,19 +164,15 @@ CREATE TABLE IF NOT EXISTS T_TEMP_JOB_COMPARE (Source TEXT NOT NULL, JobGuid TEX
         }
 
         /// <summary>
-        /// Loads a downloaded price-update document under a new local PriceUpdateId (returned),
-        /// one row per staged price list that holds the product, or one row with no list when none
-        /// does. NewPrice is the document's column named by priceType.
+        /// Loads a downloaded price-update document under a new local PriceUpdateId (returned), one
+        /// row per row of the document. NewPrice is the document's column named by priceType.
         /// </summary>
         public static string InsertPriceUpdateItems(List<Dictionary<string, object>> rows, string priceType)
         {
-            const string sql = @"INSERT INTO T_PRICE_UPDATES_ITEMS (PriceUpdateId, PriceListName, OrgId, HphCode, MfrOrderNumber,
-    MfrCatalogNumber, MfrName, Description, PriceSheetNumber, PriceSheetName, DateEffective, Status, ListPrice, NetPrice,
-    NewPrice, OldPrice, OldStatus, ADDate, UpdateStatusCode, IsHphItem)
-SELECT @PriceUpdateId, p.PriceListName, d.OrgId, @HphCode, @MfrOrderNumber, @MfrCatalogNumber, @MfrName, @Description,
-    @PriceSheetNumber, @PriceSheetName, @DateEffective, @Status, @ListPrice, @NetPrice, @NewPrice, p.Value, p.Status, p.Date,
-    @UpdateStatusCode, @IsHphItem
-FROM (SELECT @OrgId AS OrgId) d LEFT JOIN T_PRODUCT_ENTRIES_TEMP p ON p.DatabaseId = d.OrgId";
+            const string sql = @"INSERT INTO T_PRICE_UPDATES_ITEMS (PriceUpdateId, OrgId, HphCode, MfrOrderNumber, MfrCatalogNumber,
+    MfrName, Description, PriceSheetNumber, PriceSheetName, DateEffective, Status, ListPrice, NetPrice, NewPrice, UpdateStatusCode, IsHphItem)
+VALUES (@PriceUpdateId, @OrgId, @HphCode, @MfrOrderNumber, @MfrCatalogNumber, @MfrName, @Description, @PriceSheetNumber,
+    @PriceSheetName, @DateEffective, @Status, @ListPrice, @NetPrice, @NewPrice, @UpdateStatusCode, @IsHphItem)";
             string[] textColumns = { "OrgId", "HphCode", "MfrOrderNumber", "MfrCatalogNumber", "MfrName", "Description", "PriceSheetNumber", "PriceSheetName", "DateEffective", "Status" };
             string[] numberColumns = { "ListPrice", "NetPrice", "UpdateStatusCode", "IsHphItem" };
 
@@ -190,13 +195,14 @@ FROM (SELECT @OrgId AS OrgId) d LEFT JOIN T_PRODUCT_ENTRIES_TEMP p ON p.Database
         }
 
         /// <summary>
-        /// The update's applied rows for one price list: OrgId, DateEffective, Status and the price
-        /// columns (ListPrice, NetPrice).
+        /// The update's applied rows of the products that the named staged price list holds: OrgId,
+        /// DateEffective, Status and the price columns (ListPrice, NetPrice).
         /// </summary>
         public static DataTable GetApplyUpdateDataSet(string priceUpdateId, string priceListName)
         {
             return Fill($@"SELECT OrgId, DateEffective, Status, ListPrice, NetPrice FROM T_PRICE_UPDATES_ITEMS
-WHERE PriceUpdateId = @id AND PriceListName = @list AND {AppliedRule} ORDER BY OrgId", "@id", priceUpdateId, "@list", priceListName);
+WHERE PriceUpdateId = @id AND OrgId IN (SELECT DatabaseId FROM T_PRODUCT_ENTRIES_TEMP WHERE PriceListName = @list)
+    AND {AppliedRule} ORDER BY OrgId", "@id", priceUpdateId, "@list", priceListName);
         }
 
         /// <summary>
@@ -205,7 +211,7 @@ WHERE PriceUpdateId = @id AND PriceListName = @list AND {AppliedRule} ORDER BY O
         public static DataTable GetStatusChangeReport(string priceUpdateId)
         {
             return Fill($@"SELECT DISTINCT OrgId, HphCode, MfrOrderNumber, MfrName, Description, OldStatus, Status AS NewStatus
-FROM T_PRICE_UPDATES_ITEMS WHERE PriceUpdateId = @id AND {AppliedRule} AND OldStatus IS NOT NULL AND OldStatus <> Status
+FROM {ReportRows} WHERE {AppliedRule} AND OldStatus IS NOT NULL AND OldStatus <> Status
 ORDER BY MfrName, OrgId", "@id", priceUpdateId);
         }
 
@@ -216,7 +222,7 @@ ORDER BY MfrName, OrgId", "@id", priceUpdateId);
         {
             return Fill($@"SELECT DISTINCT OrgId, HphCode, MfrCatalogNumber, MfrName, Description, OldPrice, NewPrice,
     ROUND((NewPrice - OldPrice) * 100.0 / OldPrice, 2) AS PercentChange, PriceSheetName, DateEffective, ADDate
-FROM T_PRICE_UPDATES_ITEMS WHERE PriceUpdateId = @id AND {AppliedRule} AND ROUND(NewPrice, 4) <> ROUND(OldPrice, 4)
+FROM {ReportRows} WHERE {AppliedRule} AND ROUND(NewPrice, 4) <> ROUND(OldPrice, 4)
 ORDER BY MfrName, OrgId", "@id", priceUpdateId);
         }
 
@@ -234,7 +240,7 @@ ORDER BY MfrName, OrgId", "@id", priceUpdateId);
     COUNT(DISTINCT CASE WHEN Status = 'P' THEN OrgId END) AS PriceOnApplication,
     COUNT(DISTINCT CASE WHEN Status = 'D' THEN OrgId END) AS Discontinued
 FROM (SELECT DISTINCT OrgId, MfrName, PriceSheetNumber, PriceSheetName, DateEffective, Status, OldPrice, NewPrice
-    FROM T_PRICE_UPDATES_ITEMS WHERE PriceUpdateId = @id AND {AppliedRule})
+    FROM {ReportRows} WHERE {AppliedRule})
 GROUP BY MfrName, PriceSheetNumber, PriceSheetName, DateEffective ORDER BY MfrName, PriceSheetNumber", "@id", priceUpdateId);
         }
 
@@ -253,9 +259,9 @@ WHERE PriceUpdateId = @id AND UpdateStatusCode IN (1,2,3) ORDER BY MfrName, OrgI
         /// </summary>
         public static DataTable GetManagedByUserReport(string priceUpdateId)
         {
-            return Fill(@"SELECT DISTINCT OrgId, HphCode, MfrCatalogNumber, MfrName, Description, OldPrice, NewPrice,
+            return Fill($@"SELECT DISTINCT OrgId, HphCode, MfrCatalogNumber, MfrName, Description, OldPrice, NewPrice,
     ROUND((NewPrice - OldPrice) * 100.0 / OldPrice, 2) AS PercentChange, PriceSheetName, DateEffective, ADDate, UpdateStatusCode
-FROM T_PRICE_UPDATES_ITEMS WHERE PriceUpdateId = @id ORDER BY MfrName, OrgId", "@id", priceUpdateId);
+FROM {ReportRows} ORDER BY MfrName, OrgId", "@id", priceUpdateId);
         }
 
         /// <summary>

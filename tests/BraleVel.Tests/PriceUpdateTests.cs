@@ -57,7 +57,7 @@ namespace BraleVel.Tests
             JObject update = (JObject)Session.Server.State["updates"].Single(x => (string)x["cinx_guid"] == "upd-0003");
             Assert.Equal("APPLIED", (string)update["status"]);
             JToken download = update["downloads"].Last();
-            Assert.Equal(new[] { 9, 8, 3 }, new[] { "total", "applied", "excluded" }.Select(x => (int)download["meta"][x]));
+            Assert.Equal(new[] { 9, 5, 3 }, new[] { "total", "applied", "excluded" }.Select(x => (int)download["meta"][x]));
 
             using (XLWorkbook report = new XLWorkbook(new MemoryStream(Session.Server.ReportFiles.Values.Single())))
             {
