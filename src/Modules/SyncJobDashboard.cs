@@ -61,6 +61,7 @@ namespace BraleVel.Modules
 		private CinxApi.CinxApiClient api = AppProvider.MainForm.ViewModel.CinxApiClient;
 		private bool IsBindingInitialized;
 		private bool shouldStopStatusCheck;
+		private Task statusCheck;
 
 		public SyncJobDashboard() : base(typeof(SyncJobDashboardViewModel))
 		{
@@ -82,12 +83,15 @@ namespace BraleVel.Modules
 			}
             
 			string cinxGuid = DatabaseClient.GetConfigValue(ViewModel.JobGarrarenGuid);
-			if (cinxGuid != null)
+			// A loop that is still polling is left to run; one that stopped is started again,
+			// with the import id stored now.
+			if (cinxGuid != null && (statusCheck == null || statusCheck.IsCompleted))
 			{
                 // The loop polls on a worker thread every 5 seconds. It stops once the status
                 // reads "done" or on any exception, and it is only started when an import id is
                 // stored for the job.
-                Task.Run(() =>
+                shouldStopStatusCheck = false;
+                statusCheck = Task.Run(() =>
                 {
                     while (!shouldStopStatusCheck)
                     {
@@ -186,13 +190,15 @@ namespace BraleVel.Modules
 								AppProvider.MainForm.ViewModel.CurrentUserInformation.LoggedInUser,
 								Autodesk.Fabrication.Job.Items.Count, srvcs.Count);
 
+						// The values are written as JSON strings, so quotes and backslashes in them are
+						// escaped.
 						string requestJSON = "{" +
-							"\"cinx_guid\":\"" + AppProvider.MainForm.ViewModel.JobGuid + "\"," +
-							"\"number\":\"" + AppProvider.MainForm.ViewModel.JobNumber + "\"," +
-							"\"name\":\"" + AppProvider.MainForm.ViewModel.JobName + "\"," +
+							"\"cinx_guid\":" + JsonConvert.ToString(AppProvider.MainForm.ViewModel.JobGuid) + "," +
+							"\"number\":" + JsonConvert.ToString(AppProvider.MainForm.ViewModel.JobNumber) + "," +
+							"\"name\":" + JsonConvert.ToString(AppProvider.MainForm.ViewModel.JobName) + "," +
 							"\"external_references\": [{" +
 							"\"description\": \"AddinSyncDate\"," +
-							string.Format("\"type\":\"{0}\", \"value\":\"{1}\"", DateTime.Now, value) +
+							string.Format("\"type\":\"{0}\", \"value\":{1}", DateTime.Now, JsonConvert.ToString(value)) +
 							"}]" +
 							"}";
 
@@ -295,6 +301,8 @@ namespace BraleVel.Modules
 		{
 			// A new GUID per call keeps temp files from colliding between syncs.
 			string tempPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\CINX\" + Guid.NewGuid().ToString() + ".csv";
+			// A sync after a failed one starts from an empty list, so no item is sent twice.
+			projectItemsExport.Clear();
 			// ok, list of job items.  for each item we wil have Item and ancillaries
 			foreach (Autodesk.Fabrication.Item item in Autodesk.Fabrication.Job.Items.ToList())
 			{

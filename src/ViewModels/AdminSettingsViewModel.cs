@@ -57,14 +57,14 @@ namespace BraleVel.ViewModels
         [Command]
         public async void SyncCatalog()
         {
+            // Each run writes to a new GUID-named file under the GARRAREN folder in the roaming
+            // application data folder. The folder has to exist already, or the CSV write
+            // throws.
+            string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
 
             try
             {
-                // Each run writes to a new GUID-named file under the GARRAREN folder in the roaming
-                // application data folder. The folder has to exist already, or the CSV write
-                // throws.
-                string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
                 // Settings are read here on the UI thread, before the background task starts. The
                 // background work then uses these copies.
                 string supplierName = AppProvider.MainForm.ViewModel.CurrentUserInformation.Settings.supplier_name;
@@ -103,24 +103,23 @@ namespace BraleVel.ViewModels
                     System.Text.RegularExpressions.Regex regexUPC = new System.Text.RegularExpressions.Regex(@"^[0-9]{10,12}$");
                     string UPCCode = string.Empty;
 
-                    // The loop runs over a snapshot from ToList, so the live collection is not
-                    // enumerated while definitions are being edited in the Attributes expression.
+                    // The loop runs over a snapshot from ToList; the definitions are only read.
                     foreach (var def in defs.ToList())
                     {
 
                         // When id_as_hph_code is set, the definition's own Id is used as the HPH
                         // code. Otherwise the code comes from the configured supplier column.
                         // Either way, it is kept only if it passes regexMVP below.
-                        hphCode = AppProvider.MainForm.ViewModel.CurrentUserInformation.Settings.id_as_hph_code ? def.Id : supplierProductIndex > 0 ? def.SupplierIds[supplierProductIndex].Id : string.Empty;
+                        hphCode = AppProvider.MainForm.ViewModel.CurrentUserInformation.Settings.id_as_hph_code ? def.Id : supplierProductIndex >= 0 ? def.SupplierIds[supplierProductIndex].Id : string.Empty;
                         hphCode = regexMVP.IsMatch(hphCode) ? hphCode : string.Empty;
 
-                        UPCCode = upcProductIndex > 0 ? def.SupplierIds[upcProductIndex].Id : string.Empty;
+                        UPCCode = upcProductIndex >= 0 ? def.SupplierIds[upcProductIndex].Id : string.Empty;
                         UPCCode = regexUPC.IsMatch(UPCCode) ? UPCCode : string.Empty;
 
                         // "-" is the placeholder for "no value" in these fields. It is exported as
                         // an empty string, never as a literal dash.
                         string manufacturerCode = def.Id == "-" ? string.Empty : def.Id;
-                        string OEMCode = oemProductIndex > 0 ? def.SupplierIds[oemProductIndex].Id : string.Empty;
+                        string OEMCode = oemProductIndex >= 0 ? def.SupplierIds[oemProductIndex].Id : string.Empty;
                         OEMCode = OEMCode == "-" ? string.Empty : OEMCode;
                         string group = def.Group == null ? string.Empty : def.Group.Name;
                         group = group == "-" ? string.Empty : group;
@@ -144,13 +143,13 @@ namespace BraleVel.ViewModels
                             InstallType = def.InstallType == "-" ? string.Empty : def.InstallType,
                             Line4Description = def.Description == "-" ? string.Empty : def.Description,
                             Attributes = "Autodesk ID:" + manufacturerCode +
-                            " | Product Name:" + (def.ProductName = def.ProductName == badValue ? string.Empty : def.ProductName) +
-                            " | Material:" + (def.Material = def.Material == badValue ? string.Empty : def.Material) +
-                            " | Specification:" + (def.Specification = def.Specification == badValue ? string.Empty : def.Specification) +
-                            "|Install Type:" + (def.InstallType = def.InstallType == badValue ? string.Empty : def.InstallType) +
-                            "|Source:" + (def.Source = def.Source == badValue ? string.Empty : def.Source) +
-                            "|Range:" + (def.Range = def.Range == badValue ? string.Empty : def.Range) +
-                            "|Finish:" + (def.Finish = def.Finish == badValue ? string.Empty : def.Finish)
+                            " | Product Name:" + (def.ProductName == badValue ? string.Empty : def.ProductName) +
+                            " | Material:" + (def.Material == badValue ? string.Empty : def.Material) +
+                            " | Specification:" + (def.Specification == badValue ? string.Empty : def.Specification) +
+                            "|Install Type:" + (def.InstallType == badValue ? string.Empty : def.InstallType) +
+                            "|Source:" + (def.Source == badValue ? string.Empty : def.Source) +
+                            "|Range:" + (def.Range == badValue ? string.Empty : def.Range) +
+                            "|Finish:" + (def.Finish == badValue ? string.Empty : def.Finish)
                         };
                         // Description is Size and Description joined by a space. For example, Size
                         // "2" and Description "Elbow 90" give "2 Elbow 90". An empty size leaves a
@@ -200,6 +199,15 @@ namespace BraleVel.ViewModels
             finally
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
+                // The CSV and zip are removed whether the upload succeeded or a step threw.
+                if (File.Exists(fileName))
+                {
+                    File.Delete(fileName);
+                }
+                if (File.Exists(fileName + ".zip"))
+                {
+                    File.Delete(fileName + ".zip");
+                }
             }
         }
 
@@ -211,11 +219,11 @@ namespace BraleVel.ViewModels
         [Command]
         public void SyncProfileItems()
         {
+            string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
 
             try
             {
-                string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
 
                 List<PriceProfileExport> priceProfileExportList = new List<PriceProfileExport>();
 
@@ -276,6 +284,15 @@ namespace BraleVel.ViewModels
             finally
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
+                // The CSV and zip are removed whether the upload succeeded or a step threw.
+                if (File.Exists(fileName))
+                {
+                    File.Delete(fileName);
+                }
+                if (File.Exists(fileName + ".zip"))
+                {
+                    File.Delete(fileName + ".zip");
+                }
             }
         }
 
@@ -287,11 +304,11 @@ namespace BraleVel.ViewModels
         [Command]
         public void CloneProfileItems()
         {
+            string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
 
             try
             {
-                string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
 
                 List<PriceProfileExport> priceProfileExportList = new List<PriceProfileExport>();
 
@@ -338,18 +355,8 @@ namespace BraleVel.ViewModels
                     zip.AddFile(fileName, "");
                     zip.Save(fileName + ".zip");
                 }
-                // This is the same upload as SyncProfileItems. Here the CSV and zip are removed
-                // after a successful upload.
+                // This is the same upload as SyncProfileItems.
                 ApiClient.UploadFileWithFormContent(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("PostProfileItemsFileAsync"), LocalSettings.ApiToken), fileName + ".zip", LocalSettings.Username, LocalSettings.Password, CurrentUserInformation.CurrentProfileId);
-                // If the upload throws, control jumps to the catch, so both files stay on disk.
-                if (File.Exists(fileName))
-                {
-                    File.Delete(fileName);
-                }
-                if (File.Exists(fileName + ".zip"))
-                {
-                    File.Delete(fileName + ".zip");
-                }
                 MessageBoxService.ShowMessage("Profile Prices exported successfully", "Success", MessageButton.OK, MessageIcon.Information);
             }
             catch (Exception e)
@@ -359,6 +366,15 @@ namespace BraleVel.ViewModels
             finally
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
+                // The CSV and zip are removed whether the upload succeeded or a step threw.
+                if (File.Exists(fileName))
+                {
+                    File.Delete(fileName);
+                }
+                if (File.Exists(fileName + ".zip"))
+                {
+                    File.Delete(fileName + ".zip");
+                }
             }
         }
 

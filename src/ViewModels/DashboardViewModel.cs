@@ -138,12 +138,12 @@ namespace BraleVel.ViewModels
         [Command]
         public async void SyncCatalog()
         {
+            // A new GUID gives each run a unique file name. The CINX folder under AppData is
+            // not created here, so it has to exist already.
+            string tempCsvFile = $"{Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)}\\CINX\\{Guid.NewGuid()}.csv";
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
             try
             {
-                // A new GUID gives each run a unique file name. The CINX folder under AppData is
-                // not created here, so it has to exist already.
-                string tempCsvFile = $"{Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)}\\CINX\\{Guid.NewGuid()}.csv";
                 // Settings are read on the UI thread before the worker starts and are captured by
                 // the lambda.
                 var supplierName = AppProvider.MainForm.ViewModel.CurrentUserInformation.Settings.supplier_name;
@@ -186,24 +186,23 @@ namespace BraleVel.ViewModels
                         // When id_as_hph_code is set, the definition's own Id is used as the HPH
                         // candidate instead of the supplier column. It must still pass the HPH
                         // pattern.
-                        hph = AppProvider.MainForm.ViewModel.CurrentUserInformation.Settings.id_as_hph_code ? (definition.Id) : (hphPositionIndex > 0 ? definition.SupplierIds[hphPositionIndex].Id : string.Empty);
+                        hph = AppProvider.MainForm.ViewModel.CurrentUserInformation.Settings.id_as_hph_code ? (definition.Id) : (hphPositionIndex >= 0 ? definition.SupplierIds[hphPositionIndex].Id : string.Empty);
                         hph = regexHph.IsMatch(hph) ? hph : string.Empty;
 
-                        upc = upcPositionIndex > 0 ? definition.SupplierIds[upcPositionIndex].Id : string.Empty;
+                        upc = upcPositionIndex >= 0 ? definition.SupplierIds[upcPositionIndex].Id : string.Empty;
                         upc = regexUpc.IsMatch(upc) ? upc : string.Empty;
 
                         // "-" is the placeholder for "no value" and is always written out as an
                         // empty field.
                         var id = definition.Id == "-" ? string.Empty : definition.Id;
-                        var oEMCode = oemPositionIndex > 0 ? definition.SupplierIds[oemPositionIndex].Id : string.Empty;
+                        var oEMCode = oemPositionIndex >= 0 ? definition.SupplierIds[oemPositionIndex].Id : string.Empty;
                         oEMCode = oEMCode == "-" ? string.Empty : oEMCode;
                         var groupName = definition.Group == null ? string.Empty : definition.Group.Name;
                         groupName = groupName == "-" ? string.Empty : groupName;
                         var NotApplicablePlaceholder = "-";
-                        // The Attributes expression assigns each cleaned value back onto the
-                        // definition, so "-" placeholders in ProductName, Material, Specification,
-                        // InstallType, Source, Range and Finish are replaced with empty strings in
-                        // ProductDatabase itself, not only in the export.
+                        // "-" placeholders in ProductName, Material, Specification, InstallType,
+                        // Source, Range and Finish are exported as empty strings; the definitions
+                        // in ProductDatabase keep them.
                         exportFile.Add(new ProductDefinitionExport()
                         {
 
@@ -221,7 +220,7 @@ namespace BraleVel.ViewModels
                             InstallType = definition.InstallType == "-" ? string.Empty : definition.InstallType,
 
                             Line4Description = definition.Description == "-" ? string.Empty : definition.Description,
-                            Attributes = "Autodesk ID:" + id + " | Product Name:" + (definition.ProductName = definition.ProductName == NotApplicablePlaceholder ? string.Empty : definition.ProductName) + " | Material:" + (definition.Material = definition.Material == NotApplicablePlaceholder ? string.Empty : definition.Material) + " | Specification:" + (definition.Specification = definition.Specification == NotApplicablePlaceholder ? string.Empty : definition.Specification) + "|Install Type:" + (definition.InstallType = definition.InstallType == NotApplicablePlaceholder ? string.Empty : definition.InstallType) + "|Source:" + (definition.Source = definition.Source == NotApplicablePlaceholder ? string.Empty : definition.Source) + "|Range:" + (definition.Range = definition.Range == NotApplicablePlaceholder ? string.Empty : definition.Range) + "|Finish:" + (definition.Finish = definition.Finish == NotApplicablePlaceholder ? string.Empty : definition.Finish),
+                            Attributes = "Autodesk ID:" + id + " | Product Name:" + (definition.ProductName == NotApplicablePlaceholder ? string.Empty : definition.ProductName) + " | Material:" + (definition.Material == NotApplicablePlaceholder ? string.Empty : definition.Material) + " | Specification:" + (definition.Specification == NotApplicablePlaceholder ? string.Empty : definition.Specification) + "|Install Type:" + (definition.InstallType == NotApplicablePlaceholder ? string.Empty : definition.InstallType) + "|Source:" + (definition.Source == NotApplicablePlaceholder ? string.Empty : definition.Source) + "|Range:" + (definition.Range == NotApplicablePlaceholder ? string.Empty : definition.Range) + "|Finish:" + (definition.Finish == NotApplicablePlaceholder ? string.Empty : definition.Finish),
                         });
                     }
 
@@ -267,6 +266,17 @@ namespace BraleVel.ViewModels
             finally
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
+
+                // Both files are removed whether the upload succeeded or a step threw.
+                if(System.IO.File.Exists(tempCsvFile))
+                {
+                    System.IO.File.Delete(tempCsvFile);
+                }
+
+                if(System.IO.File.Exists(tempCsvFile + ".zip"))
+                {
+                    System.IO.File.Delete(tempCsvFile + ".zip");
+                }
             }
         }
 
@@ -283,11 +293,11 @@ namespace BraleVel.ViewModels
         [Command]
         public void SyncProfileItems()
         {
+            string tempCsvFile = $"{Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)}\\CINX\\{Guid.NewGuid()}.csv";
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
             try
             {
 
-                string tempCsvFile = $"{Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)}\\CINX\\{Guid.NewGuid()}.csv";
                 System.Collections.Generic.List<PriceProfileExport> exportFile = new System.Collections.Generic.List<PriceProfileExport>();
 
                 // Only tables of type PriceList are exported. Each one is cast to PriceList to
@@ -350,6 +360,17 @@ namespace BraleVel.ViewModels
             finally
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
+
+                // Both files are removed whether the upload succeeded or a step threw.
+                if(System.IO.File.Exists(tempCsvFile))
+                {
+                    System.IO.File.Delete(tempCsvFile);
+                }
+
+                if(System.IO.File.Exists(tempCsvFile + ".zip"))
+                {
+                    System.IO.File.Delete(tempCsvFile + ".zip");
+                }
             }
         }
         public bool CanSyncProfileItems()
@@ -361,10 +382,10 @@ namespace BraleVel.ViewModels
         [Command]
         public void CloneProfileItems()
         {
+            string tempCsvFile = $"{Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)}\\CINX\\{Guid.NewGuid()}.csv";
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
             try
             {
-                string tempCsvFile = $"{Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)}\\CINX\\{Guid.NewGuid()}.csv";
                 System.Collections.Generic.List<PriceProfileExport> exportFile = new System.Collections.Generic.List<PriceProfileExport>();
 
                 foreach (SupplierGroup supplierGroup in Autodesk.Fabrication.DB.Database.SupplierGroups.ToList())
@@ -413,18 +434,6 @@ namespace BraleVel.ViewModels
                 ApiClient.UploadFileWithFormContent(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("PostProfileItemsFileAsync"), LocalSettings.ApiToken), tempCsvFile + ".zip", LocalSettings.Username, LocalSettings.Password, CurrentUserInformation.CurrentProfileId, null);
 
 
-                // Deletion happens only after a successful upload. If any earlier step throws,
-                // both files are left on disk.
-                if(System.IO.File.Exists(tempCsvFile))
-                {
-                    System.IO.File.Delete(tempCsvFile);
-                }
-
-                if(System.IO.File.Exists(tempCsvFile + ".zip"))
-                {
-                    System.IO.File.Delete(tempCsvFile + ".zip");
-                }
-
                 MessageBoxService.ShowMessage("Profile Prices exported successfully", "Success", MessageButton.OK, MessageIcon.Information);
             }
             catch (Exception exception)
@@ -434,11 +443,23 @@ namespace BraleVel.ViewModels
             finally
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
+
+                // Both files are removed whether the upload succeeded or a step threw.
+                if(System.IO.File.Exists(tempCsvFile))
+                {
+                    System.IO.File.Delete(tempCsvFile);
+                }
+
+                if(System.IO.File.Exists(tempCsvFile + ".zip"))
+                {
+                    System.IO.File.Delete(tempCsvFile + ".zip");
+                }
             }
         }
         public bool CanCloneProfileItems()
         {
-            return true;
+            // Cloning uploads the prices to the profile, as Sync Profile Items does.
+            return AppProvider.MainForm.ViewModel.HasPermission(LocalSettings.Username, "INITIATE_PROFILE_ITEMS_SYNC");
         }
     }
 }

@@ -359,6 +359,9 @@ namespace BraleVel.ViewModels
                     // The profile id goes with the upload so the service can link the prices to
                     // the current profile.
                     ApiClient.UploadFileWithFormContent($"{ApiClient.RootApiPath}{string.Format(DatabaseClient.GetConfigValue("PostProfileItemsFileAsync"), LocalSettings.ApiToken)}", fileName + ".zip", LocalSettings.Username, LocalSettings.Password, CurrentUserInformation.CurrentProfileId);
+                    // The CSV and zip are removed once they are uploaded.
+                    File.Delete(fileName);
+                    File.Delete(fileName + ".zip");
                     // The busy screen is closed before the success message so the message box is
                     // not hidden behind it. The finally block closing it again has no further
                     // effect.

@@ -185,10 +185,10 @@ namespace PlatformServer
         private Reply ReceiveCatalog(Request r, string reference)
         {
             Found(reference == (string)State["user"]["catalog_reference"] ? reference : null, "catalog: " + reference);
-            int count = r.FileRows().Count;
-            State["catalog"] = new JObject { { "reference", reference }, { "partner", r.Headers["partner"] }, { "received", Now() }, { "rows", count } };
+            List<JObject> rows = r.FileRows();
+            State["catalog"] = new JObject { { "reference", reference }, { "partner", r.Headers["partner"] }, { "received", Now() }, { "rows", new JArray(rows) } };
             CurrentUserInformation["CinxCatalogExists"] = true;
-            return Row(new JObject { { "status", "received" }, { "rows", count } });
+            return Row(new JObject { { "status", "received" }, { "rows", rows.Count } });
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using Autodesk.Fabrication.DB;
 using BraleVel.Modules;
 using BraleVel.ViewModels;
 using Newtonsoft.Json.Linq;
@@ -33,18 +34,42 @@ namespace BraleVel.Tests
             Assert.Contains("Invalid token", Session.Messages);
         }
 
+        /// <summary>
+        /// The OEM code is named by the first supplier column; the first definition's product
+        /// name is the "-" placeholder, which goes out empty and stays in the product database.
+        /// </summary>
+        private static void StartWithOemFromFirstColumn(bool keepServer = false)
+        {
+            Session.Start(() =>
+            {
+                Session.Server.State["current_user"]["Settings"]["oem_code"] = "Autodesk";
+                ProductDatabase.ProductDefinitions[0].ProductName = "-";
+            }, keepServer);
+        }
+
+        private static void AssertCatalogSent()
+        {
+            Session.WaitFor(() => Session.Messages.Contains("Catalog was successfully synchronized"));
+            JToken[] rows = Session.Server.State["catalog"]["rows"].ToArray();
+            Assert.Equal(8, rows.Length);
+            Assert.Equal("ADSK-0001", (string)rows[0]["Mfr Catalog"]);
+            Assert.Contains("Product Name: |", (string)rows[0]["Attributes"]);
+            Assert.Equal("-", ProductDatabase.ProductDefinitions[0].ProductName);
+        }
+
         [Fact]
         public void SyncCatalogSendsEveryDefinitionOnce()
         {
-            Session.Start();
+            StartWithOemFromFirstColumn();
             AddinDashboard dashboard = (AddinDashboard)Session.MainForm.CurrentModule;
             Session.Click(dashboard, "btnSyncCatalog");
-            Session.WaitFor(() => Session.Messages.Contains("Catalog was successfully synchronized"));
-            Assert.Equal(8, (int)Session.Server.State["catalog"]["rows"]);
+            AssertCatalogSent();
             Assert.True((bool)Session.Server.State["current_user"]["CinxCatalogExists"]);
 
-            Session.Start(keepServer: true);
+            StartWithOemFromFirstColumn(keepServer: true);
             Assert.False(Session.Find<Button>(Session.MainForm.CurrentModule, "btnSyncCatalog").Enabled);
+            Session.Click(Session.Show<ProfileSettings>(ModuleType.ProfileSettings), "Sync Catalog");
+            AssertCatalogSent();
         }
 
         [Fact]
@@ -81,7 +106,7 @@ namespace BraleVel.Tests
             AddinDashboard dashboard = Session.Show<AddinDashboard>(ModuleType.AddinDashboard);
             Assert.False(Session.Find<Button>(dashboard, "btnSyncCatalog").Enabled);
             Assert.False(Session.Find<Button>(dashboard, "btnSyncProfileItems").Enabled);
-            Assert.True(Session.Find<Button>(dashboard, "btnCloneProfileItems").Enabled);
+            Assert.False(Session.Find<Button>(dashboard, "btnCloneProfileItems").Enabled);
         }
     }
 }

@@ -1,5 +1,6 @@
 using Autodesk.Fabrication;
 using BraleVel.Database;
+using CinxApi;
 using BraleVel.Modules;
 using BraleVel.ViewModels;
 using Newtonsoft.Json.Linq;
@@ -62,13 +63,28 @@ namespace BraleVel.Tests
             Assert.IsType<ProjectDashboard>(Session.MainForm.CurrentModule);
         }
 
+        /// <summary>
+        /// The job's name holds a quote and a backslash. The first sync fails at the job update, as
+        /// the platform is out of reach then; the retry sends each item once.
+        /// </summary>
         [Fact]
         public void SyncOfALinkedJobSendsTheItemsTheModelNoLongerHas()
         {
-            Session.Start(() => Job.Items.RemoveAll(x => x.UniqueId == "U-0002"));
+            Session.Start(() =>
+            {
+                Job.Items.RemoveAll(x => x.UniqueId == "U-0002");
+                Job.Info.Name = "Tower \"B\" \\ East";
+            });
             string guid = Session.MainForm.ViewModel.JobGuid;
-            Session.Click(Session.Show<SyncJobDashboard>(ModuleType.SyncJobDashboard), "btnSync");
+            CinxApiClient api = Session.MainForm.ViewModel.CinxApiClient;
+            Session.MainForm.ViewModel.CinxApiClient = new CinxApiClient("http://127.0.0.1:1");
+            SyncJobDashboard first = Session.Show<SyncJobDashboard>(ModuleType.SyncJobDashboard);
+            Session.Click(first, "btnSync");
+            Assert.Same(first, Session.MainForm.CurrentModule);
+            Session.MainForm.ViewModel.CinxApiClient = api;
+            Session.Click(first, "btnSync");
             Assert.Equal(new[] { "U-0001", "U-0001-ADSK-0007", "U-0001-ADSK-0008", "U-0003", "U-0004", "U-0004-ADSK-0007", "U-0005", "U-0006" }, ItemIds(guid));
+            Assert.Equal("Tower \"B\" \\ East", (string)PlatformJob(guid)["name"]);
             Assert.IsType<ProjectDashboard>(Session.MainForm.CurrentModule);
 
             SyncJobDashboard dashboard = Session.Show<SyncJobDashboard>(ModuleType.SyncJobDashboard);
