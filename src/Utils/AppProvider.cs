@@ -1,4 +1,5 @@
 using DevExpress.XtraSplashScreen;
+using System.IO;
 using System.Windows.Forms;
 
 namespace BraleVel.Utils
@@ -21,6 +22,20 @@ namespace BraleVel.Utils
             if (handle != null)
             {
                 SplashScreenManager.CloseOverlayForm(handle);
+            }
+        }
+
+        /// <summary>
+        /// Removes an export's CSV and the zip written beside it, where they exist.
+        /// </summary>
+        public static void DeleteExportFiles(string csvFile)
+        {
+            foreach (string file in new[] { csvFile, csvFile + ".zip" })
+            {
+                if (File.Exists(file))
+                {
+                    File.Delete(file);
+                }
             }
         }
     }

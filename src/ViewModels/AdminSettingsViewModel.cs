@@ -200,14 +200,7 @@ namespace BraleVel.ViewModels
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
                 // The CSV and zip are removed whether the upload succeeded or a step threw.
-                if (File.Exists(fileName))
-                {
-                    File.Delete(fileName);
-                }
-                if (File.Exists(fileName + ".zip"))
-                {
-                    File.Delete(fileName + ".zip");
-                }
+                AppProvider.DeleteExportFiles(fileName);
             }
         }
 
@@ -285,14 +278,7 @@ namespace BraleVel.ViewModels
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
                 // The CSV and zip are removed whether the upload succeeded or a step threw.
-                if (File.Exists(fileName))
-                {
-                    File.Delete(fileName);
-                }
-                if (File.Exists(fileName + ".zip"))
-                {
-                    File.Delete(fileName + ".zip");
-                }
+                AppProvider.DeleteExportFiles(fileName);
             }
         }
 
@@ -367,14 +353,7 @@ namespace BraleVel.ViewModels
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
                 // The CSV and zip are removed whether the upload succeeded or a step threw.
-                if (File.Exists(fileName))
-                {
-                    File.Delete(fileName);
-                }
-                if (File.Exists(fileName + ".zip"))
-                {
-                    File.Delete(fileName + ".zip");
-                }
+                AppProvider.DeleteExportFiles(fileName);
             }
         }
 

@@ -266,17 +266,8 @@ namespace BraleVel.ViewModels
             finally
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
-
                 // Both files are removed whether the upload succeeded or a step threw.
-                if(System.IO.File.Exists(tempCsvFile))
-                {
-                    System.IO.File.Delete(tempCsvFile);
-                }
-
-                if(System.IO.File.Exists(tempCsvFile + ".zip"))
-                {
-                    System.IO.File.Delete(tempCsvFile + ".zip");
-                }
+                AppProvider.DeleteExportFiles(tempCsvFile);
             }
         }
 
@@ -360,17 +351,8 @@ namespace BraleVel.ViewModels
             finally
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
-
                 // Both files are removed whether the upload succeeded or a step threw.
-                if(System.IO.File.Exists(tempCsvFile))
-                {
-                    System.IO.File.Delete(tempCsvFile);
-                }
-
-                if(System.IO.File.Exists(tempCsvFile + ".zip"))
-                {
-                    System.IO.File.Delete(tempCsvFile + ".zip");
-                }
+                AppProvider.DeleteExportFiles(tempCsvFile);
             }
         }
         public bool CanSyncProfileItems()
@@ -443,17 +425,8 @@ namespace BraleVel.ViewModels
             finally
             {
                 AppProvider.CloseProgressPanel(progressPanelHandle);
-
                 // Both files are removed whether the upload succeeded or a step threw.
-                if(System.IO.File.Exists(tempCsvFile))
-                {
-                    System.IO.File.Delete(tempCsvFile);
-                }
-
-                if(System.IO.File.Exists(tempCsvFile + ".zip"))
-                {
-                    System.IO.File.Delete(tempCsvFile + ".zip");
-                }
+                AppProvider.DeleteExportFiles(tempCsvFile);
             }
         }
         public bool CanCloneProfileItems()

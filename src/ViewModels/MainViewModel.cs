@@ -360,8 +360,7 @@ namespace BraleVel.ViewModels
                     // the current profile.
                     ApiClient.UploadFileWithFormContent($"{ApiClient.RootApiPath}{string.Format(DatabaseClient.GetConfigValue("PostProfileItemsFileAsync"), LocalSettings.ApiToken)}", fileName + ".zip", LocalSettings.Username, LocalSettings.Password, CurrentUserInformation.CurrentProfileId);
                     // The CSV and zip are removed once they are uploaded.
-                    File.Delete(fileName);
-                    File.Delete(fileName + ".zip");
+                    AppProvider.DeleteExportFiles(fileName);
                     // The busy screen is closed before the success message so the message box is
                     // not hidden behind it. The finally block closing it again has no further
                     // effect.
