@@ -10,6 +10,7 @@ using DevExpress.XtraSplashScreen;
 using Ionic.Zip;
 using LINQtoCSV;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
@@ -42,21 +43,21 @@ namespace BraleVel.ViewModels
         public virtual string DBProfileItemsNo { get { return CurrentUserInformation.CurrentProfileItemCount.ToString("N0"); } }
         public virtual string DBProfileItemName { get { return CurrentUserInformation.CurrentProfileName; } }
 
-        System.Collections.Generic.List<CatalogUpdate> appliedUpdates = new System.Collections.Generic.List<CatalogUpdate>();
-        public virtual System.Collections.Generic.List<CatalogUpdate> AppliedUpdates
+        List<CatalogUpdate> appliedUpdates = new List<CatalogUpdate>();
+        public virtual List<CatalogUpdate> AppliedUpdates
         {
             get => this.appliedUpdates;
             set => this.appliedUpdates = value;
         }
-        System.Collections.Generic.List<CatalogUpdate> newUpdates = new System.Collections.Generic.List<CatalogUpdate>();
-        public virtual System.Collections.Generic.List<CatalogUpdate> NewUpdates
+        List<CatalogUpdate> newUpdates = new List<CatalogUpdate>();
+        public virtual List<CatalogUpdate> NewUpdates
         {
             get => this.newUpdates;
             set => this.newUpdates = value;
         }
-        public virtual System.Collections.Generic.List<BraleVel.Models.UserAlerts> UserAlerts { get; set; }
+        public virtual List<UserAlerts> UserAlerts { get; set; }
 
-        public virtual BraleVel.Models.Job Job { get; set; }
+        public virtual Job Job { get; set; }
 
         /// <summary>
         /// Both flags come straight from CurrentUserInformation and together gate CanSyncCatalog.
@@ -83,34 +84,34 @@ namespace BraleVel.ViewModels
         /// </summary>
         public void Init()
         {
-            System.Collections.Generic.Dictionary<string, string> dictionary = new System.Collections.Generic.Dictionary<string, string>();
-            dictionary.Add("status", "APPLIED");
-            AppliedUpdates = BraleVel.API.ApiClient.GetWithModel<BraleVel.Models.CatalogUpdate>(BraleVel.API.ApiClient.RootApiPath + string.Format(BraleVel.Database.DatabaseClient.GetConfigValue("PriceUpdateListApiPath"), (object)this.MainViewModel.LocalSettings.ApiToken, (object)this.MainViewModel.LocalSettings.ApplicationGuid), dictionary).rows;
-            foreach (BraleVel.Models.CatalogUpdate catalogUpdate in this.AppliedUpdates)
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            parameters.Add("status", "APPLIED");
+            AppliedUpdates = ApiClient.GetWithModel<CatalogUpdate>(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("PriceUpdateListApiPath"), this.MainViewModel.LocalSettings.ApiToken, this.MainViewModel.LocalSettings.ApplicationGuid), parameters).rows;
+            foreach (CatalogUpdate catalogUpdate in this.AppliedUpdates)
             {
-                foreach (BraleVel.Models.CatalogUpdateDownload catalogUpdateDownload in catalogUpdate.downloads)
+                foreach (CatalogUpdateDownload catalogUpdateDownload in catalogUpdate.downloads)
                 {
                     // Each applied update takes the latest applied date among its downloads, along
                     // with that download's first report (or an empty Reports) and its meta.
                     if (catalogUpdateDownload.applied > catalogUpdate.applied)
                     {
                         catalogUpdate.applied = catalogUpdateDownload.applied;
-                        catalogUpdate.report = catalogUpdateDownload.reports.Count > 0 ? catalogUpdateDownload.reports[0] : new BraleVel.Models.Reports();
+                        catalogUpdate.report = catalogUpdateDownload.reports.Count > 0 ? catalogUpdateDownload.reports[0] : new Reports();
                         catalogUpdate.meta = catalogUpdateDownload.meta;
                     }
                 }
             }
             // Sorting happens after the loop above so it orders by the promoted applied dates,
             // newest first.
-            this.AppliedUpdates = System.Linq.Enumerable.ToList<BraleVel.Models.CatalogUpdate>((System.Collections.Generic.IEnumerable<BraleVel.Models.CatalogUpdate>)System.Linq.Enumerable.OrderByDescending<BraleVel.Models.CatalogUpdate, System.DateTime>((System.Collections.Generic.IEnumerable<BraleVel.Models.CatalogUpdate>)this.AppliedUpdates, (System.Func<BraleVel.Models.CatalogUpdate, System.DateTime>)(x => x.applied)));
-            dictionary.Clear();
-            dictionary.Add("status", "NEW");
-            this.NewUpdates = BraleVel.API.ApiClient.GetWithModel<BraleVel.Models.CatalogUpdate>(BraleVel.API.ApiClient.RootApiPath + string.Format(BraleVel.Database.DatabaseClient.GetConfigValue("PriceUpdateListApiPath"), (object)this.MainViewModel.LocalSettings.ApiToken, (object)this.MainViewModel.LocalSettings.ApplicationGuid), dictionary).rows;
+            this.AppliedUpdates = this.AppliedUpdates.OrderByDescending(x => x.applied).ToList();
+            parameters.Clear();
+            parameters.Add("status", "NEW");
+            this.NewUpdates = ApiClient.GetWithModel<CatalogUpdate>(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("PriceUpdateListApiPath"), this.MainViewModel.LocalSettings.ApiToken, this.MainViewModel.LocalSettings.ApplicationGuid), parameters).rows;
             // New updates are ordered by publish date, newest first.
-            this.NewUpdates = System.Linq.Enumerable.ToList<BraleVel.Models.CatalogUpdate>((System.Collections.Generic.IEnumerable<BraleVel.Models.CatalogUpdate>)System.Linq.Enumerable.OrderByDescending<BraleVel.Models.CatalogUpdate, System.DateTime>((System.Collections.Generic.IEnumerable<BraleVel.Models.CatalogUpdate>)this.NewUpdates, (System.Func<BraleVel.Models.CatalogUpdate, System.DateTime>)(x => x.published)));
+            this.NewUpdates = this.NewUpdates.OrderByDescending(x => x.published).ToList();
             if (!string.IsNullOrEmpty(this.MainViewModel.JobGuid))
-                this.Job = BraleVel.API.ApiClient.GetWithModel<BraleVel.Models.Job>(BraleVel.API.ApiClient.RootApiPath + string.Format(BraleVel.Database.DatabaseClient.GetConfigValue("GetJob"), (object)this.MainViewModel.LocalSettings.ApiToken, (object)this.MainViewModel.JobGuid), (System.Collections.Generic.Dictionary<string, string>)null).rows[0];
-            this.UserAlerts = BraleVel.API.ApiClient.GetWithModel<BraleVel.Models.UserAlerts>(BraleVel.API.ApiClient.RootApiPath + string.Format(BraleVel.Database.DatabaseClient.GetConfigValue("UserAlertsListApiPath"), (object)this.MainViewModel.LocalSettings.ApiToken), (System.Collections.Generic.Dictionary<string, string>)null).rows;
+                this.Job = ApiClient.GetWithModel<Job>(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("GetJob"), this.MainViewModel.LocalSettings.ApiToken, this.MainViewModel.JobGuid), null).rows[0];
+            this.UserAlerts = ApiClient.GetWithModel<UserAlerts>(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("UserAlertsListApiPath"), this.MainViewModel.LocalSettings.ApiToken), null).rows;
             // The lists are replaced rather than mutated, so bindings need this explicit refresh.
             this.RaisePropertiesChanged();
         }
@@ -124,7 +125,7 @@ namespace BraleVel.ViewModels
         {
             try
             {
-                var rows = ApiClient.GetWithModel<System.Collections.Generic.Dictionary<string, object>>(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("GetPriceUpdateDocument"), LocalSettings.ApiToken, update.cinx_guid), null).rows;
+                var rows = ApiClient.GetWithModel<Dictionary<string, object>>(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("GetPriceUpdateDocument"), LocalSettings.ApiToken, update.cinx_guid), null).rows;
                 string priceUpdateId = DatabaseClient.InsertPriceUpdateItems(rows, CurrentUserInformation.Settings.price_type_to_use);
                 CurrentUserInformation.TotalItemsInPriceUpdateFile = rows.Count;
                 MainViewModel.ApplyPriceUpdate(priceUpdateId, update.cinx_guid, update.type, update.published);
@@ -153,7 +154,7 @@ namespace BraleVel.ViewModels
                 await Task.Run(() =>
                 {
 
-                    var exportFile = new System.Collections.Generic.List<ProductDefinitionExport>();
+                    var exportFile = new List<ProductDefinitionExport>();
 
                     var data = ProductDatabase.ProductDefinitions;
                     // Supplier columns are located from the first definition only, so every
@@ -161,14 +162,14 @@ namespace BraleVel.ViewModels
                     // that is not found gives FirstOrDefault null and IndexOf -1, and that column
                     // is then exported empty. With an empty database, data[0] throws, and the
                     // catch below shows the error.
-                    var hphIndex = data[0].SupplierIds.Where(x => x.ProductSupplier.Name == supplierName).FirstOrDefault();
-                    var hphPositionIndex = data[0].SupplierIds.IndexOf(hphIndex);
+                    var hphProduct = data[0].SupplierIds.Where(x => x.ProductSupplier.Name == supplierName).FirstOrDefault();
+                    var hphPositionIndex = data[0].SupplierIds.IndexOf(hphProduct);
 
-                    var upcIndex = data[0].SupplierIds.Where(x => x.ProductSupplier.Name == upcCode).FirstOrDefault();
-                    var upcPositionIndex = data[0].SupplierIds.IndexOf(upcIndex);
+                    var upcProduct = data[0].SupplierIds.Where(x => x.ProductSupplier.Name == upcCode).FirstOrDefault();
+                    var upcPositionIndex = data[0].SupplierIds.IndexOf(upcProduct);
 
-                    var oemIndex = data[0].SupplierIds.Where(x => x.ProductSupplier.Name == oemCode).FirstOrDefault();
-                    var oemPositionIndex = data[0].SupplierIds.IndexOf(oemIndex);
+                    var oemProduct = data[0].SupplierIds.Where(x => x.ProductSupplier.Name == oemCode).FirstOrDefault();
+                    var oemPositionIndex = data[0].SupplierIds.IndexOf(oemProduct);
 
                     // Accepts three digits, two characters from letters, space, '1' or comma, four
                     // digits, then an optional letter. "123AB4567" and "123AB4567C" pass. Anything
@@ -195,11 +196,11 @@ namespace BraleVel.ViewModels
                         // "-" is the placeholder for "no value" and is always written out as an
                         // empty field.
                         var id = definition.Id == "-" ? string.Empty : definition.Id;
-                        var oEMCode = oemPositionIndex >= 0 ? definition.SupplierIds[oemPositionIndex].Id : string.Empty;
-                        oEMCode = oEMCode == "-" ? string.Empty : oEMCode;
+                        var oem = oemPositionIndex >= 0 ? definition.SupplierIds[oemPositionIndex].Id : string.Empty;
+                        oem = oem == "-" ? string.Empty : oem;
                         var groupName = definition.Group == null ? string.Empty : definition.Group.Name;
                         groupName = groupName == "-" ? string.Empty : groupName;
-                        var NotApplicablePlaceholder = "-";
+                        var notApplicablePlaceholder = "-";
                         // "-" placeholders in ProductName, Material, Specification, InstallType,
                         // Source, Range and Finish are exported as empty strings; the definitions
                         // in ProductDatabase keep them.
@@ -212,7 +213,7 @@ namespace BraleVel.ViewModels
                             UPCCode = upc,
                             ManufacturerCode = id, // manufacturer code --> Id
                             SystemCode = id, // system code --> Id
-                            OEMCode = oEMCode,
+                            OEMCode = oem,
                             Description = definition.Description == "-" ? string.Empty : definition.Description,
                             Size = definition.Size == "-" ? string.Empty : definition.Size,
                             Group = groupName,
@@ -220,7 +221,7 @@ namespace BraleVel.ViewModels
                             InstallType = definition.InstallType == "-" ? string.Empty : definition.InstallType,
 
                             Line4Description = definition.Description == "-" ? string.Empty : definition.Description,
-                            Attributes = "Autodesk ID:" + id + " | Product Name:" + (definition.ProductName == NotApplicablePlaceholder ? string.Empty : definition.ProductName) + " | Material:" + (definition.Material == NotApplicablePlaceholder ? string.Empty : definition.Material) + " | Specification:" + (definition.Specification == NotApplicablePlaceholder ? string.Empty : definition.Specification) + "|Install Type:" + (definition.InstallType == NotApplicablePlaceholder ? string.Empty : definition.InstallType) + "|Source:" + (definition.Source == NotApplicablePlaceholder ? string.Empty : definition.Source) + "|Range:" + (definition.Range == NotApplicablePlaceholder ? string.Empty : definition.Range) + "|Finish:" + (definition.Finish == NotApplicablePlaceholder ? string.Empty : definition.Finish),
+                            Attributes = "Autodesk ID:" + id + " | Product Name:" + (definition.ProductName == notApplicablePlaceholder ? string.Empty : definition.ProductName) + " | Material:" + (definition.Material == notApplicablePlaceholder ? string.Empty : definition.Material) + " | Specification:" + (definition.Specification == notApplicablePlaceholder ? string.Empty : definition.Specification) + "|Install Type:" + (definition.InstallType == notApplicablePlaceholder ? string.Empty : definition.InstallType) + "|Source:" + (definition.Source == notApplicablePlaceholder ? string.Empty : definition.Source) + "|Range:" + (definition.Range == notApplicablePlaceholder ? string.Empty : definition.Range) + "|Finish:" + (definition.Finish == notApplicablePlaceholder ? string.Empty : definition.Finish),
                         });
                     }
 
@@ -247,13 +248,13 @@ namespace BraleVel.ViewModels
                         zip.Save(tempCsvFile + ".zip");
                     }
 
-                    System.Collections.Generic.Dictionary<string, string> requestHeaders = new System.Collections.Generic.Dictionary<string, string>();
+                    Dictionary<string, string> requestHeaders = new Dictionary<string, string>();
                     // Sent with the catalog upload to identify the partner.
                     requestHeaders.Add("partner", "cinx");
 
                     // Authenticates with the stored username and password. The target catalog
                     // comes from LocalSettings.CatalogReference.
-                    BraleVel.API.ApiClient.UploadFile(BraleVel.API.ApiClient.RootApiPath + string.Format(BraleVel.Database.DatabaseClient.GetConfigValue("PostCatalogFile"), (object)LocalSettings.CatalogReference), tempCsvFile + ".zip", LocalSettings.Username, LocalSettings.Password, requestHeaders);
+                    ApiClient.UploadFile(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("PostCatalogFile"), LocalSettings.CatalogReference), tempCsvFile + ".zip", LocalSettings.Username, LocalSettings.Password, requestHeaders);
 
                 });
 
@@ -289,7 +290,7 @@ namespace BraleVel.ViewModels
             try
             {
 
-                System.Collections.Generic.List<PriceProfileExport> exportFile = new System.Collections.Generic.List<PriceProfileExport>();
+                List<PriceProfileExport> exportFile = new List<PriceProfileExport>();
 
                 // Only tables of type PriceList are exported. Each one is cast to PriceList to
                 // read its Products.
@@ -302,7 +303,7 @@ namespace BraleVel.ViewModels
                             // Status maps Normal (active) to "A" and Discontinued to "D"; every other
                             // status becomes "P". Every row is tagged as an estimated price from
                             // the Fabrication price list.
-                            var variable = new PriceProfileExport()
+                            var priceProfile = new PriceProfileExport()
                             {
                                 SystemId = productEntry.DatabaseId,
                                 HphCode = string.Empty,
@@ -317,7 +318,7 @@ namespace BraleVel.ViewModels
                                 SourceNumber = "Fabrication Price List",
                             };
 
-                            exportFile.Add(variable);
+                            exportFile.Add(priceProfile);
                         }
                     }
                 }
@@ -368,7 +369,7 @@ namespace BraleVel.ViewModels
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
             try
             {
-                System.Collections.Generic.List<PriceProfileExport> exportFile = new System.Collections.Generic.List<PriceProfileExport>();
+                List<PriceProfileExport> exportFile = new List<PriceProfileExport>();
 
                 foreach (SupplierGroup supplierGroup in Autodesk.Fabrication.DB.Database.SupplierGroups.ToList())
                 {
@@ -376,7 +377,7 @@ namespace BraleVel.ViewModels
                     {
                         foreach (var productEntry in (priceListBase as PriceList).Products.ToList())
                         {
-                            var variable = new PriceProfileExport()
+                            var priceProfile = new PriceProfileExport()
                             {
                                 SystemId = productEntry.DatabaseId,
                                 HphCode = string.Empty,
@@ -392,7 +393,7 @@ namespace BraleVel.ViewModels
                                 MfrList = 0
                             };
 
-                            exportFile.Add(variable);
+                            exportFile.Add(priceProfile);
                         }
                     }
                 }
