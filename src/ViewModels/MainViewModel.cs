@@ -254,17 +254,14 @@ namespace BraleVel.ViewModels
                     // A GUID file name keeps the template and earlier reports from being
                     // overwritten. The file is deleted once the upload and the local record
                     // succeed.
-                    string fileName = string.Format("{0}\\GARRAREN\\{1}.xlsx", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
+                    string fileName = string.Format("{0}\\GARRAREN\\{1}.xlsx", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Guid.NewGuid());
                     workbook.SaveDocument(fileName);
-                    worksheet = null;
-                    workbook = null;
-                    reportDataTable = null;
 
                     int totalItemsInPriceUpdateFile = CurrentUserInformation.TotalItemsInPriceUpdateFile;
                     // Single quotes in the id are doubled so it can sit inside the SQL string
                     // literal.
-                    int totalAppliedItemsInPriceUpdateFile = BraleVel.Database.DatabaseClient.GetScalarInt($"SELECT COUNT(*) AS Applied FROM T_PRICE_UPDATES_ITEMS WHERE PriceUpdateId = '{priceUpdateId?.Replace("'", "''")}' AND UpdateStatusCode IN (0,4,6,7,8,10) AND IsHphItem = 1");
-                    int totalExcludedItemsInPriceUpdateFile = BraleVel.Database.DatabaseClient.GetScalarInt($"SELECT COUNT(*) AS Excluded FROM T_PRICE_UPDATES_ITEMS WHERE PriceUpdateId = '{priceUpdateId?.Replace("'", "''")}' AND UpdateStatusCode IN (1,2,3)");
+                    int totalAppliedItemsInPriceUpdateFile = DatabaseClient.GetScalarInt($"SELECT COUNT(*) AS Applied FROM T_PRICE_UPDATES_ITEMS WHERE PriceUpdateId = '{priceUpdateId?.Replace("'", "''")}' AND UpdateStatusCode IN (0,4,6,7,8,10) AND IsHphItem = 1");
+                    int totalExcludedItemsInPriceUpdateFile = DatabaseClient.GetScalarInt($"SELECT COUNT(*) AS Excluded FROM T_PRICE_UPDATES_ITEMS WHERE PriceUpdateId = '{priceUpdateId?.Replace("'", "''")}' AND UpdateStatusCode IN (1,2,3)");
 
                     // The JSON is built by hand, and dates are padded to yyyy-MM-dd. For example,
                     // month 3 and day 7 become "-03-07". The three counts are written unquoted as
@@ -283,16 +280,16 @@ namespace BraleVel.ViewModels
                     // This call must come first. Its first result row supplies
                     // garraren_consumption_guid, which the report upload URL and the local record
                     // both need.
-                    dynamic jObject = ApiClient.Get($"{ApiClient.RootApiPath}{string.Format(DatabaseClient.GetConfigValue("PostUpdateApplied"), LocalSettings.ApiToken, LocalSettings.ApplicationGuid, updateId)}", postData);
+                    dynamic updateApplied = ApiClient.Get($"{ApiClient.RootApiPath}{string.Format(DatabaseClient.GetConfigValue("PostUpdateApplied"), LocalSettings.ApiToken, LocalSettings.ApplicationGuid, updateId)}", postData);
 
-                    dynamic dynamicJson2 = ApiClient.UploadUpdateReport($"{ApiClient.RootApiPath}{string.Format($"{DatabaseClient.GetConfigValue("PostPriceUpdateReport")}", LocalSettings.ApiToken, jObject.rows[0].garraren_consumption_guid)}", fileName, LocalSettings.Username, LocalSettings.Password);
+                    dynamic reportUpload = ApiClient.UploadUpdateReport($"{ApiClient.RootApiPath}{string.Format(DatabaseClient.GetConfigValue("PostPriceUpdateReport"), LocalSettings.ApiToken, updateApplied.rows[0].garraren_consumption_guid)}", fileName, LocalSettings.Username, LocalSettings.Password);
                     // The report's id from the upload response is used to fetch the download URL
                     // that goes into the email link.
-                    dynamic dynamicJson = ApiClient.Get($"{ApiClient.RootApiPath}{string.Format(DatabaseClient.GetConfigValue("GetReportUrl"), (string)LocalSettings.ApiToken, dynamicJson2.rows[0].id)}", null);
+                    dynamic reportUrl = ApiClient.Get($"{ApiClient.RootApiPath}{string.Format(DatabaseClient.GetConfigValue("GetReportUrl"), LocalSettings.ApiToken, reportUpload.rows[0].id)}", null);
 
                     // The local record ties this price update to the service's consumption guid
                     // and to the uploaded report's id and domain.
-                    DatabaseClient.InsertPriceUpdateConsumptionGuid(priceUpdateId, applyDate, jObject.rows[0].garraren_consumption_guid, dynamicJson2.rows[0].id, dynamicJson2.rows[0].domain);
+                    DatabaseClient.InsertPriceUpdateConsumptionGuid(priceUpdateId, applyDate, updateApplied.rows[0].garraren_consumption_guid, reportUpload.rows[0].id, reportUpload.rows[0].domain);
                     File.Delete(fileName);
 
                     SplashScreenManager.Default.SetWaitFormDescription("Notifying by email...");
@@ -323,7 +320,7 @@ namespace BraleVel.ViewModels
 
                             email.cc = ccEmail;
                             email.subject = "Price Update Applied";
-                            email.email_body = $@"<html><body><p>{LocalSettings.LoggedInUser} applied a price update to the {LocalSettings.ApplicationName} database on {applyDate.ToShortDateString()}. Please see below for additional details:</p><p>GARRAREN File Type: {fileType}</p><p>GARRAREN File Date: {fileDate.ToShortDateString()}</p><p>Profile Name: {Autodesk.Fabrication.ApplicationServices.Application.CurrentProfile}</p><p>Total Records: {totalItemsInPriceUpdateFile}</p><p>Applied Records: {totalAppliedItemsInPriceUpdateFile}</p><p>Excluded Records: {totalExcludedItemsInPriceUpdateFile}</p><p>Supplier Group: {CurrentUserInformation.SupplierGroup}</p><p>Price List: {CurrentUserInformation.PriceList}</p><p>To view a detail report of the update, please click <a href=""{dynamicJson.rows[0].url}"">download</a> report.</p></body></html>";
+                            email.email_body = $@"<html><body><p>{LocalSettings.LoggedInUser} applied a price update to the {LocalSettings.ApplicationName} database on {applyDate.ToShortDateString()}. Please see below for additional details:</p><p>GARRAREN File Type: {fileType}</p><p>GARRAREN File Date: {fileDate.ToShortDateString()}</p><p>Profile Name: {Autodesk.Fabrication.ApplicationServices.Application.CurrentProfile}</p><p>Total Records: {totalItemsInPriceUpdateFile}</p><p>Applied Records: {totalAppliedItemsInPriceUpdateFile}</p><p>Excluded Records: {totalExcludedItemsInPriceUpdateFile}</p><p>Supplier Group: {CurrentUserInformation.SupplierGroup}</p><p>Price List: {CurrentUserInformation.PriceList}</p><p>To view a detail report of the update, please click <a href=""{reportUrl.rows[0].url}"">download</a> report.</p></body></html>";
                             ApiClient.SendEmail($"{ApiClient.RootApiPath}{string.Format(DatabaseClient.GetConfigValue("SendEmail"), LocalSettings.ApiToken)}", email, LocalSettings.Username, LocalSettings.Password);
                         }
                     }
@@ -339,7 +336,7 @@ namespace BraleVel.ViewModels
                     SplashScreenManager.Default.SetWaitFormDescription("Uploading profile prices...");
                     // The GUID name keeps each export separate. The zip is written next to it as
                     // the same name plus ".zip".
-                    string fileName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\GARRAREN\\" + System.Guid.NewGuid().ToString() + ".csv";
+                    string fileName = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\GARRAREN\\" + Guid.NewGuid().ToString() + ".csv";
                     List<PriceProfileExport> profileItems = DatabaseClient.GetProfilePriceFileDataSet(priceUpdateId);
                     var fileDescription = new CsvFileDescription
                     {
