@@ -60,7 +60,7 @@ namespace BraleVel.ViewModels
             // Each run writes to a new GUID-named file under the GARRAREN folder in the roaming
             // application data folder. The folder has to exist already, or the CSV write
             // throws.
-            string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
+            string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Guid.NewGuid());
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
 
             try
@@ -82,10 +82,10 @@ namespace BraleVel.ViewModels
                     // found there is reused for every definition. This assumes all definitions
                     // list their suppliers in the same order. An empty definition list throws
                     // here, and the error goes to the error box.
-                    var SupplierProduct = defs[0].SupplierIds.Where(x => x.ProductSupplier.Name == supplierName).FirstOrDefault();
+                    var supplierProduct = defs[0].SupplierIds.Where(x => x.ProductSupplier.Name == supplierName).FirstOrDefault();
                     // IndexOf gives -1 when no supplier matched the configured name, so the code
                     // fields that depend on it stay empty.
-                    int supplierProductIndex = defs[0].SupplierIds.IndexOf(SupplierProduct);
+                    int supplierProductIndex = defs[0].SupplierIds.IndexOf(supplierProduct);
 
                     var upcProduct = defs[0].SupplierIds.Where(x => x.ProductSupplier.Name == upcCode).FirstOrDefault();
                     int upcProductIndex = defs[0].SupplierIds.IndexOf(upcProduct);
@@ -96,12 +96,12 @@ namespace BraleVel.ViewModels
                     // The HPH code must be three digits, then two characters from letters, space,
                     // '1' or comma, then four digits, then an optional letter or comma. Anything
                     // else is exported as an empty string.
-                    System.Text.RegularExpressions.Regex regexMVP = new System.Text.RegularExpressions.Regex(@"^[0-9]{3}[A-Z1,a-z ]{2}[0-9]{4}[A-Z,a-z]?$");
+                    System.Text.RegularExpressions.Regex regexHph = new System.Text.RegularExpressions.Regex(@"^[0-9]{3}[A-Z1,a-z ]{2}[0-9]{4}[A-Z,a-z]?$");
                     string hphCode = string.Empty;
                     // A UPC is kept only if it is 10 to 12 digits with nothing else, so a code
                     // like "12345-67890" is exported empty.
-                    System.Text.RegularExpressions.Regex regexUPC = new System.Text.RegularExpressions.Regex(@"^[0-9]{10,12}$");
-                    string UPCCode = string.Empty;
+                    System.Text.RegularExpressions.Regex regexUpc = new System.Text.RegularExpressions.Regex(@"^[0-9]{10,12}$");
+                    string upc = string.Empty;
 
                     // The loop runs over a snapshot from ToList; the definitions are only read.
                     foreach (var def in defs.ToList())
@@ -109,22 +109,22 @@ namespace BraleVel.ViewModels
 
                         // When id_as_hph_code is set, the definition's own Id is used as the HPH
                         // code. Otherwise the code comes from the configured supplier column.
-                        // Either way, it is kept only if it passes regexMVP below.
+                        // Either way, it is kept only if it passes regexHph below.
                         hphCode = AppProvider.MainForm.ViewModel.CurrentUserInformation.Settings.id_as_hph_code ? def.Id : supplierProductIndex >= 0 ? def.SupplierIds[supplierProductIndex].Id : string.Empty;
-                        hphCode = regexMVP.IsMatch(hphCode) ? hphCode : string.Empty;
+                        hphCode = regexHph.IsMatch(hphCode) ? hphCode : string.Empty;
 
-                        UPCCode = upcProductIndex >= 0 ? def.SupplierIds[upcProductIndex].Id : string.Empty;
-                        UPCCode = regexUPC.IsMatch(UPCCode) ? UPCCode : string.Empty;
+                        upc = upcProductIndex >= 0 ? def.SupplierIds[upcProductIndex].Id : string.Empty;
+                        upc = regexUpc.IsMatch(upc) ? upc : string.Empty;
 
                         // "-" is the placeholder for "no value" in these fields. It is exported as
                         // an empty string, never as a literal dash.
                         string manufacturerCode = def.Id == "-" ? string.Empty : def.Id;
-                        string OEMCode = oemProductIndex >= 0 ? def.SupplierIds[oemProductIndex].Id : string.Empty;
-                        OEMCode = OEMCode == "-" ? string.Empty : OEMCode;
+                        string oem = oemProductIndex >= 0 ? def.SupplierIds[oemProductIndex].Id : string.Empty;
+                        oem = oem == "-" ? string.Empty : oem;
                         string group = def.Group == null ? string.Empty : def.Group.Name;
                         group = group == "-" ? string.Empty : group;
 
-                        string badValue = "-";
+                        string notApplicablePlaceholder = "-";
 
                         // Id, ManufacturerCode and SystemCode all carry the same manufacturer
                         // code.
@@ -133,23 +133,23 @@ namespace BraleVel.ViewModels
                             HphCode = hphCode,
                             Id = manufacturerCode,
                             Manufacturer = def.Manufacturer == "-" ? string.Empty : def.Manufacturer,
-                            UPCCode = UPCCode,
+                            UPCCode = upc,
                             ManufacturerCode = manufacturerCode,
                             SystemCode = manufacturerCode,
-                            OEMCode = OEMCode,
+                            OEMCode = oem,
                             Size = def.Size == "-" ? string.Empty : def.Size,
                             Group = group,
                             Material = def.Material == "-" ? string.Empty : def.Material,
                             InstallType = def.InstallType == "-" ? string.Empty : def.InstallType,
                             Line4Description = def.Description == "-" ? string.Empty : def.Description,
                             Attributes = "Autodesk ID:" + manufacturerCode +
-                            " | Product Name:" + (def.ProductName == badValue ? string.Empty : def.ProductName) +
-                            " | Material:" + (def.Material == badValue ? string.Empty : def.Material) +
-                            " | Specification:" + (def.Specification == badValue ? string.Empty : def.Specification) +
-                            "|Install Type:" + (def.InstallType == badValue ? string.Empty : def.InstallType) +
-                            "|Source:" + (def.Source == badValue ? string.Empty : def.Source) +
-                            "|Range:" + (def.Range == badValue ? string.Empty : def.Range) +
-                            "|Finish:" + (def.Finish == badValue ? string.Empty : def.Finish)
+                            " | Product Name:" + (def.ProductName == notApplicablePlaceholder ? string.Empty : def.ProductName) +
+                            " | Material:" + (def.Material == notApplicablePlaceholder ? string.Empty : def.Material) +
+                            " | Specification:" + (def.Specification == notApplicablePlaceholder ? string.Empty : def.Specification) +
+                            "|Install Type:" + (def.InstallType == notApplicablePlaceholder ? string.Empty : def.InstallType) +
+                            "|Source:" + (def.Source == notApplicablePlaceholder ? string.Empty : def.Source) +
+                            "|Range:" + (def.Range == notApplicablePlaceholder ? string.Empty : def.Range) +
+                            "|Finish:" + (def.Finish == notApplicablePlaceholder ? string.Empty : def.Finish)
                         };
                         // Description is Size and Description joined by a space. For example, Size
                         // "2" and Description "Elbow 90" give "2 Elbow 90". An empty size leaves a
@@ -212,7 +212,7 @@ namespace BraleVel.ViewModels
         [Command]
         public void SyncProfileItems()
         {
-            string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
+            string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Guid.NewGuid());
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
 
             try
@@ -290,7 +290,7 @@ namespace BraleVel.ViewModels
         [Command]
         public void CloneProfileItems()
         {
-            string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), System.Guid.NewGuid());
+            string fileName = string.Format("{0}\\GARRAREN\\{1}.csv", Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), Guid.NewGuid());
             progressPanelHandle = AppProvider.ShowProgressPanel(AppProvider.MainForm, null);
 
             try
@@ -570,8 +570,8 @@ namespace BraleVel.ViewModels
 
             if (!String.IsNullOrEmpty(AppProvider.MainForm.ViewModel.LastLogin)) lastLoginDate = DateTime.Parse(AppProvider.MainForm.ViewModel.LastLogin);
 
-            Dictionary<string, string> Params = new Dictionary<string, string>();
-            CinxApi.Models.Response<CinxApi.Models.Job> jobResponse = api.Get<CinxApi.Models.Job>(string.Format(api.Url("JOB"), AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, JobGarrarenGuid), Params);
+            Dictionary<string, string> parameters = new Dictionary<string, string>();
+            CinxApi.Models.Response<CinxApi.Models.Job> jobResponse = api.Get<CinxApi.Models.Job>(string.Format(api.Url("JOB"), AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, JobGarrarenGuid), parameters);
 
             // A null response or an empty row set leaves the platform item count at "0" and the
             // sync history empty.
@@ -603,11 +603,11 @@ namespace BraleVel.ViewModels
 
             try
             {
-                Params.Clear();
+                parameters.Clear();
                 // The facet types are sent as one JSON array string in the types parameter.
-                Params.Add("types", "[\"manufacturer\",\"jobcost\",\"prefabrication\",\"bid\",\"design\"]");
+                parameters.Add("types", "[\"manufacturer\",\"jobcost\",\"prefabrication\",\"bid\",\"design\"]");
                 ClassResponse<FacetedSearchData> response =
-                    ApiClient.GetClassWithModel<FacetedSearchData>(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("GetFacetedSearchFilters"), AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, JobGarrarenGuid), Params);
+                    ApiClient.GetClassWithModel<FacetedSearchData>(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("GetFacetedSearchFilters"), AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, JobGarrarenGuid), parameters);
 
                 if (response.rows != null)
                 {
