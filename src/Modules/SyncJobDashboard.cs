@@ -54,7 +54,7 @@ namespace BraleVel.Modules
 		private DevExpress.XtraEditors.GroupControl grpADServices;
 		private DevExpress.XtraEditors.ListBoxControl lstJobServices;
 
-		List<Services> srvcs = new List<Services>();
+		List<Services> serviceSelection = new List<Services>();
 
 		List<JobItemsExport> projectItemsExport = new List<JobItemsExport>();
 
@@ -82,10 +82,10 @@ namespace BraleVel.Modules
 				InitBindings();
 			}
             
-			string cinxGuid = DatabaseClient.GetConfigValue(ViewModel.JobGarrarenGuid);
+			string importId = DatabaseClient.GetConfigValue(ViewModel.JobGarrarenGuid);
 			// A loop that is still polling is left to run; one that stopped is started again,
 			// with the import id stored now.
-			if (cinxGuid != null && (statusCheck == null || statusCheck.IsCompleted))
+			if (importId != null && (statusCheck == null || statusCheck.IsCompleted))
 			{
                 // The loop polls on a worker thread every 5 seconds. It stops once the status
                 // reads "done" or on any exception, and it is only started when an import id is
@@ -97,7 +97,7 @@ namespace BraleVel.Modules
                     {
                         try
                         {
-                            var result = api.Get<PigJobStatus>(string.Format(api.Url("IMPORT_STATUS"), AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, cinxGuid));
+                            var result = api.Get<PigJobStatus>(string.Format(api.Url("IMPORT_STATUS"), AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, importId));
                             // Only the first status row is read.
                             if (result != null && result.Rows.Count > 0)
                             {
@@ -158,7 +158,7 @@ namespace BraleVel.Modules
 			if (MessageBox.Show("This action will synchronize the Job with CINX.\nDo you want to continue?", "Information", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 			{
 				// The selection is rebuilt on every click from the services dialog.
-				srvcs.Clear();
+				serviceSelection.Clear();
 				try
 				{
 					var user = AppProvider.MainForm.ViewModel.CurrentUserInformation;
@@ -167,7 +167,7 @@ namespace BraleVel.Modules
 					{
 						var dlg = new ServiceTypesForm();
 						dlg.ShowDialog();
-						srvcs = dlg.services;
+						serviceSelection = dlg.services;
 					}
 
 					if (!string.IsNullOrEmpty(AppProvider.MainForm.ViewModel.JobGuid))
@@ -188,7 +188,7 @@ namespace BraleVel.Modules
 						string value = string.Format(
 								"{0};{1};{2};{3}", DateTime.Now.ToString("MMMM d, yyyy"),
 								AppProvider.MainForm.ViewModel.CurrentUserInformation.LoggedInUser,
-								Autodesk.Fabrication.Job.Items.Count, srvcs.Count);
+								Autodesk.Fabrication.Job.Items.Count, serviceSelection.Count);
 
 						// The values are written as JSON strings, so quotes and backslashes in them are
 						// escaped.
@@ -214,7 +214,7 @@ namespace BraleVel.Modules
 							SplashScreenManager.ShowForm(AppProvider.MainForm, typeof(BusyScreen), true, true, false);
 							SplashScreenManager.Default.SetWaitFormDescription("Creating job...");
 
-							Models.Job jb = new Models.Job()
+							Models.Job job = new Models.Job()
 							{
 								number = frm.jobNumber,
 								name = frm.jobName,
@@ -222,37 +222,37 @@ namespace BraleVel.Modules
 								status = "NOT SPECIFIED"
 							};
 
-							jb.external_references = new List<JobExternalReference>();
-							jb.external_references.Add(new JobExternalReference()
+							job.external_references = new List<JobExternalReference>();
+							job.external_references.Add(new JobExternalReference()
 							{
 								type = string.Format("{0}", DateTime.Now),
 								description = "AddinSyncDate",
 								value = string.Format("{0};{1};{2};{3}", DateTime.Now.ToString("MMMM d, yyyy"),
 								AppProvider.MainForm.ViewModel.CurrentUserInformation.LoggedInUser,
-								Autodesk.Fabrication.Job.Items.Count, srvcs.Count)
+								Autodesk.Fabrication.Job.Items.Count, serviceSelection.Count)
 							});
 
 							// Every selected name is followed by ';', so two services give "A;B;".
 							string services = string.Empty;
-							foreach (Services serv in srvcs)
+							foreach (Services service in serviceSelection)
 							{
-								if (serv.IsSelected)
+								if (service.IsSelected)
 								{
-									services += serv.Name + ";";
+									services += service.Name + ";";
 								}
 							}
-							jb.external_references.Add(new JobExternalReference()
+							job.external_references.Add(new JobExternalReference()
 							{
 								type = "Services",
 								description = "JobSyncServices",
 								value = services
 							});
-							Dictionary<string, string> ary = new Dictionary<string, string>
+							Dictionary<string, string> parameters = new Dictionary<string, string>
 							{
 								{ "body","json" },
 								{ "synchronous", "1" }
 							};
-							string content = JsonConvert.SerializeObject(jb, new JsonSerializerSettings
+							string content = JsonConvert.SerializeObject(job, new JsonSerializerSettings
 							{
 								NullValueHandling = NullValueHandling.Ignore
 							});
@@ -260,7 +260,7 @@ namespace BraleVel.Modules
 							// "synchronous" = 1 asks for the new job back in the response. Its
 							// first cinx_id row is the new job guid.
 							var jobWithGuidCreated = ApiClient.Post(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("PostJob"),
-								AppProvider.MainForm.ViewModel.LocalSettings.ApiToken), content, ary);
+								AppProvider.MainForm.ViewModel.LocalSettings.ApiToken), content, parameters);
 							foreach (Autodesk.Fabrication.CustomJobData cust in Autodesk.Fabrication.Job.Info.Custom.ToList())
 							{
 								// The new guid is written into the "CINX Guid" custom field and
@@ -297,7 +297,7 @@ namespace BraleVel.Modules
 		/// Builds one CSV row per exported item plus one per ancillary, then uploads it to the job
 		/// with the given guid.
 		/// </summary>
-		void UploadProjectItems(string p_cinxProjectId)
+		void UploadProjectItems(string cinxProjectId)
 		{
 			// A new GUID per call keeps temp files from colliding between syncs.
 			string tempPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\CINX\" + Guid.NewGuid().ToString() + ".csv";
@@ -307,9 +307,9 @@ namespace BraleVel.Modules
 			foreach (Autodesk.Fabrication.Item item in Autodesk.Fabrication.Job.Items.ToList())
 			{
 				// An item is exported only if its service type name matches a service the user
-				// selected. If srvcs is empty, nothing is exported, and ancillaries only ever go
-				// out with their parent.
-				if (srvcs.Where(x => x.Name == item.ServiceType.Name && x.IsSelected == true).FirstOrDefault() != null)
+				// selected. If serviceSelection is empty, nothing is exported, and ancillaries only ever
+				// go out with their parent.
+				if (serviceSelection.Where(x => x.Name == item.ServiceType.Name && x.IsSelected == true).FirstOrDefault() != null)
 				{
 					double dlen = 0;
 
@@ -323,14 +323,14 @@ namespace BraleVel.Modules
 					}
 
 					string sizeFeet = string.Empty;
-					string Mfrname = string.Empty;
-					string heiarchyBCode = string.Empty, installType = string.Empty;
+					string mfrName = string.Empty;
+					string hphCode = string.Empty, installType = string.Empty;
 
-                    bool itemIsInAncillary = false;
+                    bool itemHasAncillaries = false;
 
 					if(item.Ancillaries.Count > 0)
 					{
-						itemIsInAncillary = true;
+						itemHasAncillaries = true;
                     }
 
 					string quantityType = (item.IsStraight && item.ServiceType.Name == "Pipework") ? "Feet" : "Each";
@@ -344,11 +344,11 @@ namespace BraleVel.Modules
 					// and 0 otherwise. Qty follows the Pipework rule instead. AD_Parent_Item and
 					// AD_Parent stay empty for a top-level item, and AD_Ancillaries writes the
 					// bool as True or False.
-					JobItemsExport jie = new JobItemsExport()
+					JobItemsExport itemExport = new JobItemsExport()
 					{
 						UniqueId = item.UniqueId,
 						DatabaseId = item.DatabaseId,
-						HPHCode = heiarchyBCode,
+						HPHCode = hphCode,
 						Number = string.Empty,
 						Description = item.Name,
 						SourceName = item.SourceName,
@@ -370,7 +370,7 @@ namespace BraleVel.Modules
 						Order = item.Order,
 						Pallet = item.Pallet,
 						EquipmentTag = item.EquipmentTag,
-						MfrName = Mfrname,
+						MfrName = mfrName,
 						ModelName = Path.GetFileName(item.DrawingName),
 						Workorder = string.Empty,
 						Phase = string.Empty,
@@ -403,11 +403,11 @@ namespace BraleVel.Modules
 						Taxable = string.Empty,
 						TaxGroupCinxGuid = string.Empty,
 						IsDeleted = string.Empty,
-						Attributes = string.Format("AD_Parent_Item:|AD_Size:{0}|AD_UOM:{1}|AD_PriceList:{2}|AD_Ancillaries:{3}|AD_Parent:", sizeFeet, quantityType, priceList, itemIsInAncillary)
+						Attributes = string.Format("AD_Parent_Item:|AD_Size:{0}|AD_UOM:{1}|AD_PriceList:{2}|AD_Ancillaries:{3}|AD_Parent:", sizeFeet, quantityType, priceList, itemHasAncillaries)
 					};
 					// Parent rows are added before their ancillaries, so each ancillary follows
 					// its parent in the CSV.
-					projectItemsExport.Add(jie);
+					projectItemsExport.Add(itemExport);
 
 					// Ancillaries
 					foreach (AncillaryUsage ancillary in item.Ancillaries.ToList())
@@ -436,13 +436,13 @@ namespace BraleVel.Modules
                 zip.Save(tempPath + ".zip");
             }
 
-            string results = ApiClient.UploadFile(ApiClient.RootApiPath + "/partner/exec/autodesk-fab/import?body=json&bom=" + p_cinxProjectId,
-                tempPath ?? "", AppProvider.MainForm.ViewModel.LocalSettings.Username, AppProvider.MainForm.ViewModel.LocalSettings.Password);
+            string importId = ApiClient.UploadFile(ApiClient.RootApiPath + "/partner/exec/autodesk-fab/import?body=json&bom=" + cinxProjectId,
+                tempPath, AppProvider.MainForm.ViewModel.LocalSettings.Username, AppProvider.MainForm.ViewModel.LocalSettings.Password);
 
-            Shared.ImportFileId = results;
+            Shared.ImportFileId = importId;
 			// The import id returned by the upload is stored under the job guid. InitViewModel
 			// looks up ViewModel.JobGarrarenGuid the same way and polls import status with that value.
-			DatabaseClient.SetConfigValue(p_cinxProjectId, results);
+			DatabaseClient.SetConfigValue(cinxProjectId, importId);
 		}
 
 		/// <summary>
@@ -456,7 +456,7 @@ namespace BraleVel.Modules
 			// before GetDeletedJobItemsDataSet reads them.
 			DatabaseClient.Cleanup();
 			List<string> itemIds = new List<string>();
-			List<DeletedJobItems> deletedItemsDs = new List<DeletedJobItems>();
+			List<DeletedJobItems> deletedItems = new List<DeletedJobItems>();
 			string tempPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\CINX\" + Guid.NewGuid().ToString() + ".csv";
 
 			foreach (var item in Autodesk.Fabrication.Job.Items.ToList())
@@ -485,13 +485,13 @@ namespace BraleVel.Modules
 				AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, AppProvider.MainForm.ViewModel.JobGuid),
 				AppProvider.MainForm.ViewModel.LocalSettings.Username, AppProvider.MainForm.ViewModel.LocalSettings.Password, request);
 			
-            foreach (var job in existingJobItems.rows)
+            foreach (var jobItem in existingJobItems.rows)
 			{
-				itemIds.Add(job.model_item_guid);
+				itemIds.Add(jobItem.model_item_guid);
 			}
 
 			DatabaseClient.InsertTempJobCompare(itemIds, AppProvider.MainForm.ViewModel.JobGuid, "CINX");
-			deletedItemsDs = DatabaseClient.GetDeletedJobItemsDataSet();
+			deletedItems = DatabaseClient.GetDeletedJobItemsDataSet();
 
 			CsvFileDescription outputFileDescription = new CsvFileDescription
 			{
@@ -501,7 +501,7 @@ namespace BraleVel.Modules
 				TextEncoding = System.Text.Encoding.ASCII,
 			};
 			CsvContext cc = new CsvContext();
-			cc.Write(deletedItemsDs, tempPath, outputFileDescription);
+			cc.Write(deletedItems, tempPath, outputFileDescription);
 
             using (var zip = new ZipFile())
             {
@@ -517,7 +517,7 @@ namespace BraleVel.Modules
 		void ProcessAncillary(AncillaryUsage ancillary, Item item)
 		{
 			string ancillarySizeFeet = string.Empty;
-			string Mfrname = string.Empty;
+			string mfrName = string.Empty;
 			string installType = string.Empty;
 			// The ancillary type is compared by its enum name. SupportRod and AncillaryMaterial
 			// are measured in feet (Length / 12); every other type is counted in each.
@@ -526,7 +526,7 @@ namespace BraleVel.Modules
 
 			// Ancillary rows take their location fields from the parent item. Both AD_Parent_Item
 			// and AD_Parent hold the parent UniqueId, which links the row back to its parent.
-			JobItemsExport jieanc = new JobItemsExport()
+			JobItemsExport ancillaryExport = new JobItemsExport()
 			{
 				UniqueId = item.UniqueId + "-" + ancillary.ProductId,
 				DatabaseId = ancillary.ProductId,
@@ -541,7 +541,7 @@ namespace BraleVel.Modules
 				Zone = item.Zone,
 				Alternate = item.Alternate,
 				Status = item.Status != null ? item.Status.Name : string.Empty,
-				MfrName = Mfrname,
+				MfrName = mfrName,
 				ModelName = Path.GetFileName(item.DrawingName),
 				ServiceGroup = item.Service != null ? item.Service.Group : string.Empty,
 				SyncDate = DateTime.Now.ToShortDateString(),
@@ -549,7 +549,7 @@ namespace BraleVel.Modules
 				Ancillaries = ancillary.AncillaryType.ToString(),
 				Attributes = "AD_Parent_Item:" + item.UniqueId + "|AD_Size:" + ancillarySizeFeet + "|AD_UOM:" + quantityType + "|AD_PriceList:" + priceList + "|AD_Ancillaries:" + "|AD_Parent:" + item.UniqueId
 			};
-			projectItemsExport.Add(jieanc);
+			projectItemsExport.Add(ancillaryExport);
 		}
 
 		/// <summary>
