@@ -74,13 +74,13 @@ namespace BraleVel.ViewModels
                 this.lastLoginDate = DateTime.Parse(Utils.AppProvider.MainForm.ViewModel.LastLogin);
             }
 
-            Dictionary<String, String> paramaters = new Dictionary<string, string>();
+            Dictionary<String, String> parameters = new Dictionary<string, string>();
 
             // Get back orders
-            paramaters.Clear();
-            paramaters.Add("delivery", "FABRICATION-SHOP");
-            paramaters.Add("project", this.JobCinxGuid);
-            var backOrders = api.Get<BackOrder>(String.Format(api.Url("BO"), Utils.AppProvider.MainForm.ViewModel.LocalSettings.ApiToken), paramaters);
+            parameters.Clear();
+            parameters.Add("delivery", "FABRICATION-SHOP");
+            parameters.Add("project", this.JobCinxGuid);
+            var backOrders = api.Get<BackOrder>(String.Format(api.Url("BO"), Utils.AppProvider.MainForm.ViewModel.LocalSettings.ApiToken), parameters);
             if (backOrders != null)
             {
                 this.CurrentFabShopBackOrders = backOrders.Rows.Count.ToString();
@@ -160,9 +160,9 @@ namespace BraleVel.ViewModels
             }
 
             // Get quotes
-            paramaters.Clear();
-            paramaters.Add("project", this.JobCinxGuid);
-            var quotes = api.Get<Quote>(String.Format(api.Url("QUOTES"), Utils.AppProvider.MainForm.ViewModel.LocalSettings.ApiToken), paramaters);
+            parameters.Clear();
+            parameters.Add("project", this.JobCinxGuid);
+            var quotes = api.Get<Quote>(String.Format(api.Url("QUOTES"), Utils.AppProvider.MainForm.ViewModel.LocalSettings.ApiToken), parameters);
             if(quotes != null)
             {
                 int quotesSinceLastLoginCount = 0;
@@ -189,9 +189,9 @@ namespace BraleVel.ViewModels
 
             // Project Team
 
-            paramaters.Clear();
-            paramaters.Add("org", Utils.AppProvider.MainForm.ViewModel.LocalSettings.OrganizationGuid);
-            var teams = api.Get<Team>(String.Format(api.Url("JOB_TEAM"), Utils.AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, this.JobCinxGuid), paramaters);
+            parameters.Clear();
+            parameters.Add("org", Utils.AppProvider.MainForm.ViewModel.LocalSettings.OrganizationGuid);
+            var teams = api.Get<Team>(String.Format(api.Url("JOB_TEAM"), Utils.AppProvider.MainForm.ViewModel.LocalSettings.ApiToken, this.JobCinxGuid), parameters);
 
             if (teams != null)
             {
