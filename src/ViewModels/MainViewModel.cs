@@ -48,6 +48,12 @@ namespace BraleVel.ViewModels
                     var priceListBaseCollection = supplierGroup.PriceLists;
                     for (int i = 0; i < priceListBaseCollection.Count; i++)
                     {
+                        // Only tables of type PriceList hold products; the group's other tables
+                        // are passed over.
+                        if (priceListBaseCollection[i].Type != Autodesk.Fabrication.DB.TableType.PriceList)
+                        {
+                            continue;
+                        }
                         var products = (priceListBaseCollection[i] as Autodesk.Fabrication.DB.PriceList).Products;
                         DataTable dataTable = DatabaseClient.GetApplyUpdateDataSet(priceUpdateId, priceListBaseCollection[i].Name);
                         SplashScreenManager.Default.SetWaitFormDescription("Updating prices...");

@@ -47,7 +47,8 @@ namespace BraleVel.Tests
         [Fact]
         public void ApplyingAnUpdateChangesThePriceListsReportsAndNotifies()
         {
-            Apply();
+            // The user's group also holds a table that is no price list.
+            Apply(x => Autodesk.Fabrication.DB.Database.SupplierGroups[0].PriceLists.Insert(1, new PriceListBase { Name = "Breaks", Type = TableType.BreakPoint }));
             Assert.Equal(new[] { 12.0, 0, 33, 0, 55 }, new[] { "ADSK-0001", "ADSK-0002", "ADSK-0003", "ADSK-0004", "ADSK-0005" }.Select(x => Product("Main Supplier", "Pipe and Fittings", x).Value));
             Assert.Equal("Normal Discontinued Normal PleaseOrderAlternate", string.Join(" ", new[] { "ADSK-0001", "ADSK-0002", "ADSK-0003", "ADSK-0004" }.Select(x => Product("Main Supplier", "Pipe and Fittings", x).Status)));
             Assert.Equal(new DateTime(2026, 3, 1), Product("Main Supplier", "Pipe and Fittings", "ADSK-0001").Date);
