@@ -438,6 +438,8 @@ namespace BraleVel.Modules
 
             string importId = ApiClient.UploadFile(ApiClient.RootApiPath + "/partner/exec/autodesk-fab/import?body=json&bom=" + cinxProjectId,
                 tempPath, AppProvider.MainForm.ViewModel.LocalSettings.Username, AppProvider.MainForm.ViewModel.LocalSettings.Password);
+            // The CSV and zip are removed once they are uploaded.
+            AppProvider.DeleteExportFiles(tempPath);
 
             Shared.ImportFileId = importId;
 			// The import id returned by the upload is stored under the job guid. InitViewModel
@@ -512,6 +514,8 @@ namespace BraleVel.Modules
             ApiClient.UploadFile(ApiClient.RootApiPath + string.Format(DatabaseClient.GetConfigValue("PostDeletedJobItemsFile"),
 				AppProvider.MainForm.ViewModel.LocalSettings.ApiToken), tempPath + ".zip",
 				AppProvider.MainForm.ViewModel.LocalSettings.Username, AppProvider.MainForm.ViewModel.LocalSettings.Password);
+            // The CSV and zip are removed once they are uploaded.
+            AppProvider.DeleteExportFiles(tempPath);
 		}
 
 		void ProcessAncillary(AncillaryUsage ancillary, Item item)
