@@ -423,7 +423,7 @@ namespace BraleVel.Modules
 				SeparatorChar = ',', // comma delimited
 				FirstLineHasColumnNames = true,
 				UseFieldIndexForReadingData = true,
-				TextEncoding = System.Text.Encoding.ASCII,
+				TextEncoding = Encoding.ASCII,
 			};
 			CsvContext cc = new CsvContext();
 			cc.Write(projectItemsExport, tempPath, outputFileDescription);
@@ -500,7 +500,7 @@ namespace BraleVel.Modules
 				SeparatorChar = ',', // comma delimited
 				FirstLineHasColumnNames = true,
 				UseFieldIndexForReadingData = true,
-				TextEncoding = System.Text.Encoding.ASCII,
+				TextEncoding = Encoding.ASCII,
 			};
 			CsvContext cc = new CsvContext();
 			cc.Write(deletedItems, tempPath, outputFileDescription);
@@ -563,9 +563,9 @@ namespace BraleVel.Modules
 		private void lstSyncList_DrawItem(object sender, ListBoxDrawItemEventArgs e)
 		{
 			e.DefaultDraw();
-			System.Drawing.Point pt1 = new System.Drawing.Point(e.Bounds.Left, e.Bounds.Bottom);
-			System.Drawing.Point pt2 = new System.Drawing.Point(e.Bounds.Right, e.Bounds.Bottom);
-			e.Cache.Graphics.DrawLine(e.Cache.GetPen(System.Drawing.Color.Black, 1), pt1, pt2);
+			Point pt1 = new Point(e.Bounds.Left, e.Bounds.Bottom);
+			Point pt2 = new Point(e.Bounds.Right, e.Bounds.Bottom);
+			e.Cache.Graphics.DrawLine(e.Cache.GetPen(Color.Black, 1), pt1, pt2);
 			e.Handled = true;
 		}
         #endregion
