@@ -187,7 +187,7 @@ namespace BraleVel.ViewModels
                         // When id_as_hph_code is set, the definition's own Id is used as the HPH
                         // candidate instead of the supplier column. It must still pass the HPH
                         // pattern.
-                        hph = AppProvider.MainForm.ViewModel.CurrentUserInformation.Settings.id_as_hph_code ? (definition.Id) : (hphPositionIndex >= 0 ? definition.SupplierIds[hphPositionIndex].Id : string.Empty);
+                        hph = AppProvider.MainForm.ViewModel.CurrentUserInformation.Settings.id_as_hph_code ? definition.Id : (hphPositionIndex >= 0 ? definition.SupplierIds[hphPositionIndex].Id : string.Empty);
                         hph = regexHph.IsMatch(hph) ? hph : string.Empty;
 
                         upc = upcPositionIndex >= 0 ? definition.SupplierIds[upcPositionIndex].Id : string.Empty;
